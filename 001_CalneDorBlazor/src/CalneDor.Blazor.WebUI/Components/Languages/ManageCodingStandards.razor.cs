@@ -1,0 +1,37 @@
+using System;
+using System.Threading.Tasks;
+
+using CalneDor.Blazor.WebUI.Components.Settings;
+using CalneDor.UIOrchestration.Languages;
+
+using Microsoft.AspNetCore.Components;
+
+#pragma warning disable 1591
+
+namespace CalneDor.Blazor.WebUI.Components.Languages
+{
+	[Route("/languages/codingstandards")]
+	[Layout(typeof(SettingsLayout))]
+	public partial class ManageCodingStandards : ComponentBase, IDisposable
+	{
+		[Inject]
+		private ManageCodingStandardsViewModel _vm { get; set; }
+
+		protected override async Task OnInitializedAsync()
+		{
+			await base.OnInitializedAsync();
+			await _vm.InitialiseAsync();
+			_vm.OnViewChanged += OnViewChanged;
+		}
+
+		private void OnViewChanged()
+		{
+			StateHasChanged();
+		}
+
+		public void Dispose()
+		{
+			_vm.OnViewChanged -= OnViewChanged;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace CalneDor.Blazor.WebUI.Components.Help {
+	public class _Imports {
+		protected void Execute() 
+		{
+		}
+	}
+}

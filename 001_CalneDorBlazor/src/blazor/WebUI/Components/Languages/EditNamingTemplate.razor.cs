@@ -1,0 +1,22 @@
+using System;
+using System.Threading.Tasks;
+using CalneDor.UIOrchestration.Languages;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Rendering;
+using Microsoft.AspNetCore.Components.Web;
+using Microsoft.Extensions.Logging;
+
+namespace CalneDor.Blazor.WebUI.Components.Languages
+{
+    public partial class EditNamingTemplate
+    {
+        [Parameter]
+        public ManageCodingStandardsViewModel ViewModel { get; set; }
+
+        protected override async Task OnInitializedAsync()
+        {
+            await base.OnInitializedAsync();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Microsoft.AspNetCore.Components;
+
+namespace CalneDor.Blazor.WebUI.Components.Shared.Tabs {
+  public interface ITab {
+    RenderFragment ChildContent { get; }
+  }
+}

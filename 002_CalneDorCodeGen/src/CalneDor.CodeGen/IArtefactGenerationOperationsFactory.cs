@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace CalneDor.CodeGen
+{
+    public interface IArtefactGenerationOperationsFactory
+    {
+        Task<IReadOnlyList<ArtefactGenerationOperation>> CreateArtefactGenerationOperationsAsync(int designVersionId);
+    }
+}

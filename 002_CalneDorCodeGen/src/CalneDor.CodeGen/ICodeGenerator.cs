@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace CalneDor.CodeGen
+{
+    public interface ICodeGenerator
+    {
+        Task<CompilationResults> CompileAsync(CompilationParameters parameters);
+
+        Task<GenerationResults> GenerateAsync(GenerationParameters parameters);
+    }
+}

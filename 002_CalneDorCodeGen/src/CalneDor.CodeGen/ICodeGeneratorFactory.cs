@@ -1,0 +1,7 @@
+namespace CalneDor.CodeGen
+{
+    public interface ICodeGeneratorFactory
+    {
+        ICodeGenerator CreateCodeGenerator();
+    }
+}

@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using CalneDor.Core.Languages;
+
+namespace CalneDor.CodeGen
+{
+    public interface ILanguageDefinitionListCache
+    {
+        Task<LanguageDefinitionList> GetLanguageDefinitionListAsync(int codingStandardId);
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+
+namespace CalneDor.CodeGen.Templating.Discovery
+{
+    public interface IArtefactSetTemplateCategoryFactoryDiscoverer
+    {
+        IReadOnlyList<IArtefactSetTemplateCategoryDefinitionFactory> GetDefinitionFactories();
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalneDor.CodeGen.Templating.Export
+{
+    public enum CodeGenTemplateExportFormats
+    {
+        ZipFileV1 = 1
+    }
+}

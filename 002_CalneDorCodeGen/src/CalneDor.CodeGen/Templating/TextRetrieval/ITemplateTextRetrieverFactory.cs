@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace CalneDor.CodeGen.Templating.TextRetrieval
+{
+    public interface ITemplateTextRetrieverFactory
+    {
+        Task<ITemplateTextRetriever> GetTemplateTextRetrieverAsync(int artefactTemplateId);
+    }
+}

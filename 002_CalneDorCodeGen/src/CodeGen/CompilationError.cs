@@ -1,0 +1,7 @@
+namespace CalneDor.CodeGen
+{
+    public class CompilationError
+    {
+        public string ErrorText { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace CalneDor.CodeGen.Contracts.TemplateSources
+{
+    public class ArtefactPropertyEditorTypeCodes
+    {
+        public const string None = "NONE";
+        public const string TextBox = "TEXTBOX";
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalneDor.CodeGen.Contracts.TemplateSources
+{
+    public class ArtefactSetPropertyEditorTypeCodes
+    {
+        public const string TextBox = "TEXTBOX";
+    }
+}

@@ -1,0 +1,11 @@
+namespace CalneDor.CodeGen.Contracts.TemplateSources
+{
+  using System;
+
+  [Serializable]
+  public class ArtefactSetTemplateBatchMemberPropertyOverrideDefinition
+  {
+    public string PropertyName { get; set; }
+    public string DefaultValueTemplate { get; set; }
+  }
+}

@@ -1,0 +1,11 @@
+namespace CalneDor.CodeGen.Contracts.TemplateSources
+{
+  using System;
+
+  [Serializable]
+  public class ArtefactTemplateHelperDefinition
+  {
+    public string CodeGenTemplateSourceCode { get; set; }
+    public string ArtefactTemplateHelperTypeCode { get; set; }
+  }
+}

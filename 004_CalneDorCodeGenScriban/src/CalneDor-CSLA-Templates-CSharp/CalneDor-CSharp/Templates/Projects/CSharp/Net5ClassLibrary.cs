@@ -1,0 +1,46 @@
+using CalneDor.CodeGen.Contracts.TemplateSources;
+using CalneDor.CodeGen.Templating.Discovery;
+
+namespace CalneDor.CodeGen.Scriban.Templates.Projects.CSharp
+{
+  internal class Net5ClassLibrary: IArtefactTemplateDefinitionFactory
+  {
+    public const string TemplateCode = "BI-SCRIB-PROJ-CSHARP-CLASS_LIBRARY_NET5";
+
+    public ArtefactTemplateDefinition GetDefinition()
+    {
+      return new ArtefactTemplateDefinition
+      {
+        ArtefactTemplateCode = TemplateCode,
+        ArtefactTemplateName = "Class Library (.NET 5)",
+        ArtefactTemplateDescription = "Empty C# class library (.NET 5)",
+        ArtefactTemplatePath = "CalneDor.CodeGen.Scriban.Templates.Projects.CSharp.Net5ClassLibrary.txt",
+        PrimaryLanguageCode = "CSHARP",
+        ArtefactTypeCode = "PROJECT",
+        ArtefactNameTemplate = "Library",
+        ArtefactSummaryTemplate = "A .NET 5 C# class library",
+        OutputNamingTemplate = @"{{generation:Property:OutputFolder}}\{{generation:artefactName}}.csproj",
+        OutputEncodingCode = "UTF8",
+        ArtefactTemplateCategoryCode = Category.CategoryCode,
+        Properties =
+        {
+          new ArtefactTemplatePropertyDefinition
+          {
+            ParameterName = "Namespace",
+            ParameterFriendlyName = "Namespace",
+            ParameterDescription = "The default namespace for project items",
+            DefaultValueTemplate = "{{generation:artefactName}}",
+            EditorTypeCode = "TEXTBOX"
+          },
+          new ArtefactTemplatePropertyDefinition
+          {
+            ParameterName = "OutputFolder",
+            ParameterFriendlyName = "Output Folder",
+            ParameterDescription = "The folder in which to create the project",
+            EditorTypeCode = "TEXTBOX"
+          }
+        }
+      };
+    }
+  }
+}

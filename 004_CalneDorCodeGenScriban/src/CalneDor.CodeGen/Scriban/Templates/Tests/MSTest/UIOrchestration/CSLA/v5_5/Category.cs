@@ -1,0 +1,19 @@
+using CalneDor.CodeGen.Contracts.TemplateSources;
+using CalneDor.CodeGen.Templating.Discovery;
+
+namespace CalneDor.CodeGen.Scriban.Templates.Tests.MSTest.UIOrchestration.CSLA.v5_5
+{
+    internal class Category : IArtefactTemplateCategoryDefinitionFactory
+    {
+        public const string CategoryCode = "ITEMS-TESTS-MSTEST-UIORCHESTRATION-CSLA-v5_5";
+
+        public ArtefactTemplateCategoryDefinition GetDefinition() =>
+            new ArtefactTemplateCategoryDefinition
+            {
+                ArtefactTemplateCategoryCode = CategoryCode,
+                ArtefactTemplateCategoryName = "v5.5",
+                ParentArtefactTemplateCategoryCode = "ITEMS-TESTS-MSTEST-UIORCHESTRATION-CSLA",
+                Sequence = 1
+            };
+    }
+}

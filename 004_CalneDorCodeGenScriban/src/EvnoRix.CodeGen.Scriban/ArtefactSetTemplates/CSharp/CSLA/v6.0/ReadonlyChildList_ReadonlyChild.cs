@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using CalneDor.CodeGen.Templating.Discovery;
+using CalneDor.CodeGen.Contracts.TemplateSources;
+
+
+namespace CalneDor.CodeGen.Scriban.ArtefactSetTemplates.CSharp.CSLA.v6_0
+
+{
+    class ReadonlyChildList_ReadonlyChild : IArtefactSetTemplateDefinitionFactory
+    {
+        public ArtefactSetTemplateDefinition GetDefinition()
+        {
+            var definition = new ArtefactSetTemplateDefinition()
+            {
+                ArtefactSetTemplateCode = "BI-SCRIB-CSHARP-CSLA-v6_0-ROCL_ROC",
+                ArtefactSetTemplateName = "CSLA Readonly Child List and Readonly Child",
+                ArtefactSetTemplateDescription = "A duo of commonly used read-only CSLA objects",
+                ArtefactSetTemplateCategoryCode = "ITEMS-CSHARP-CSLA-v6_0",
+                Sequence = 4,
+                Batches =
+                {
+                    new ArtefactSetTemplateBatchDefinition()
+                    {
+                        ArtefactSetTemplateBatchCode = "BI-SCRIB-CSHARP-CSLA-v6_0-ROCL_ROC_1",
+                        ArtefactSetTemplateBatchName = "CSLA Readonly Child List and Readonly Child objects",
+                        ArtefactSetTemplateBatchDescription = "",
+                        RequiresParent = true,
+                        RequiresDataStructure = true,
+                        Sequence = 1,
+                        Members =
+                        {
+                            new ArtefactSetTemplateBatchMemberDefinition()
+                            {
+                                ArtefactSetTemplateBatchMemberCode = "BI-SCRIB-CSHARP-CSLA-v6_0-RORL_ROC_1_1",
+                                ArtefactTemplateCode = "BI-SCRIB-CSHARP-CSLA-v6_0-RO_CHILD_LIST",
+                                ArtefactNameOverrideTemplate = "",
+                                EditDuringCreation = true
+                            },
+                            new ArtefactSetTemplateBatchMemberDefinition()
+                            {
+                                ArtefactSetTemplateBatchMemberCode = "BI-SCRIB-CSHARP-CSLA-v6_0-RORL_ROC_1_2",
+                                ArtefactTemplateCode = "BI-SCRIB-CSHARP-CSLA-v6_0-RO_CHILD",
+                                ArtefactNameOverrideTemplate = "",
+                                EditDuringCreation = true
+                            }
+                        }
+                    }
+                }
+            };
+
+            return definition;
+        }
+    }
+}

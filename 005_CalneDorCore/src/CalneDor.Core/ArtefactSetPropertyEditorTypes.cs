@@ -1,0 +1,7 @@
+namespace CalneDor.Core
+{
+  public enum ArtefactSetPropertyEditorTypes : short
+  {
+    TextBox = 0
+  }
+}

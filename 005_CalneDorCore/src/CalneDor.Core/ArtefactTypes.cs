@@ -1,0 +1,10 @@
+namespace CalneDor.Core
+{
+  public enum ArtefactTypes : byte
+  {
+    Solution = 1, 
+    Project = 4,
+    Folder = 16,
+    Item = 64
+  }
+}

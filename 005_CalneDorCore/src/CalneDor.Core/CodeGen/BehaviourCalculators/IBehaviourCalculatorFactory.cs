@@ -1,0 +1,9 @@
+using CalneDor.Core.Design;
+
+namespace CalneDor.Core.CodeGen.BehaviourCalculators
+{
+  public interface IBehaviourCalculatorFactory
+  {
+    IBehaviourCalculator GetBehaviourCalculator(GenerationBehaviours generationBehaviour);
+  }
+}

@@ -1,0 +1,13 @@
+using CalneDor.Core.Design;
+using System.Threading.Tasks;
+
+namespace CalneDor.Core.CodeGen.BehaviourCalculators
+{
+  public class RegenerateOnceBehaviourCalculator : IBehaviourCalculator
+  {
+    public Task<bool> RequiresGenerationAsync(ArtefactEdit artefactEdit)
+    {
+      return Task.FromResult(true);
+    }
+  }
+}

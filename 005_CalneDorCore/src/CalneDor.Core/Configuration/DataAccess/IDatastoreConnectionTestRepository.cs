@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace CalneDor.Core.Configuration.DataAccess
+{
+  public interface IDatastoreConnectionTestRepository
+  {
+    Task<DatastoreConnectionTestResults> TestConnectionAsync(string connectionString);
+  }
+}

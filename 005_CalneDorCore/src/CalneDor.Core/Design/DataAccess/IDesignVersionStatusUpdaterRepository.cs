@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace CalneDor.Core.Design.DataAccess
+{
+  public interface IDesignVersionStatusUpdaterRepository
+  {
+    Task<DesignVersionStatusUpdaterDTO> UpdateStatusAsync(DesignVersionStatusUpdaterDTO data);
+  }
+}

@@ -1,0 +1,11 @@
+namespace CalneDor.Core.Design
+{
+  public enum GenerationBehaviours : byte
+  {
+    Never = 0,
+    FirstTimeOnly = 1,
+    RegenerateOnce = 11,
+    OnChange = 128,
+    Always = 255
+  }
+}

@@ -1,0 +1,7 @@
+namespace CalneDor.Core.Initialisation.DataAccess
+{
+  public interface IDatastorePermissionsExplanation
+  {
+    string GetEverydayPermissionsRequirement();
+  }
+}

@@ -1,0 +1,7 @@
+namespace CalneDor.Core.Initialisation
+{
+  public interface IConnectionStringEdit
+  {
+    string BuildConnectionString();
+  }
+}

@@ -1,0 +1,9 @@
+namespace CalneDor.Core.Initialisation
+{
+  public enum UpgradePermissionTestResults : byte
+  {
+    UnableToConnect = 0,
+    InsufficientPermissions = 1,
+    SufficientPermissions = 255
+  }
+}

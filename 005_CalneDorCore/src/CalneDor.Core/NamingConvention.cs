@@ -1,0 +1,8 @@
+namespace CalneDor.Core
+{
+  public enum NamingConvention
+  {
+    LowerCamelCase = 1,
+    UpperCamelCase = 2
+  }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace CalneDor.Core.Initialisation
+{
+    [Serializable]
+    public class DatastoreUpgradeFailure
+    {
+        public string FailureMessage { get; set; }
+    }
+}

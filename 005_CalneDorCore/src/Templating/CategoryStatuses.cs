@@ -1,0 +1,8 @@
+namespace CalneDor.Core.Templating
+{
+    public enum CategoryStatuses : byte
+    {
+        All = 0,
+        Active = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace CalneDor.Core.Templating
+{
+    using System;
+
+    public enum CodeGenTemplateSourceTypes : Int16
+    {
+        AssemblyFile = 1,
+        ZipFile = 2
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalneDor.Core.Templating.DataAccess
+{
+    using System.Threading.Tasks;
+
+    public interface IArtefactTemplateSummaryInfoRepository
+    {
+        Task<ArtefactTemplateSummaryInfoDTO> FetchAsync(int artefactTemplateId);
+    }
+}

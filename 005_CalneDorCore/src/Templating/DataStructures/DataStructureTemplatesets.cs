@@ -1,0 +1,8 @@
+namespace CalneDor.Core.Templating.DataStructures
+{
+    public enum DataStructureTemplatesets : byte
+    {
+        All = 0,
+        UserSelectable = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalneDor.Core.Templating
+{
+    using System.Threading.Tasks;
+
+    public interface IArtefactTemplateSummaryInfoCache
+    {
+        Task<ArtefactTemplateSummaryInfo> GetArtefactTemplateSummaryInfoAsync(int artefactTemplateId);
+    }
+}

@@ -1,0 +1,11 @@
+namespace CalneDor.Core.Templating
+{
+    using System;
+
+    [Serializable()]
+    public enum TemplatePurposes : byte
+    {
+        Any = 0,
+        Design = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace CalneDor.Core.Templating
+{
+    public enum TemplateTreeNodeTypes
+    {
+        Category = 0,
+
+        Template = 1
+    }
+}

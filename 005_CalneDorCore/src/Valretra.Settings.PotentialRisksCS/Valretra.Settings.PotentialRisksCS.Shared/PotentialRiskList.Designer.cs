@@ -1,0 +1,6 @@
+namespace CalneDor.Core.Settings.PotentialRisks
+{
+  public partial class PotentialRiskList
+  {
+  }
+}

@@ -1,0 +1,36 @@
+using System;
+
+namespace CalneDor.Core.Templating.DataStructures.DataAccess
+{
+    [Serializable]
+    public class FieldTemplateDTO
+    {
+        public int FieldTemplateId { get; set; }
+
+        public int DataStructureTemplateId { get; set; }
+
+        public string FieldNamingTemplate { get; set; }
+
+        public short DataTypeId { get; set; }
+
+        public bool IsUnlimitedLength { get; set; }
+
+        public int DataLength { get; set; }
+
+        public string DefaultValue { get; set; }
+
+        public int SpecialBehaviours { get; set; }
+
+        public bool IsRequired { get; set; }
+
+        public int Sequence { get; set; }
+
+        public DateTime CreatedAt { get; set; }
+
+        public string CreatedBy { get; set; }
+
+        public DateTime UpdatedAt { get; set; }
+
+        public string UpdatedBy { get; set; }
+    }
+}
