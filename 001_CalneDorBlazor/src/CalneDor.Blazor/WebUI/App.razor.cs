@@ -1,13 +1,11 @@
 using CalneDor.Blazor.Licensing;
 using CalneDor.Blazor.WebUI.Components.Shared;
 using CalneDor.Core.Configuration;
-using CalneDor.Core.Data;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Threading.Tasks;
 using CalneDor.UIOrchestration;
-using CalneDor.Core.Extensions;
 
 namespace CalneDor.Blazor.WebUI
 {
@@ -25,6 +23,8 @@ namespace CalneDor.Blazor.WebUI
                 return;
 
             _vm.OnViewChanged += OnViewChanged;
+
+            _configurationManager.Initialise();
 
             var LicStatus = await LicenseChecker.CheckLicenseStatusAsync(_logger, _configurationManager);
 

@@ -9,7 +9,7 @@ namespace CalneDor.Core.Configuration
 {
   public class FileConfigurationPersister : IConfigurationPersister
   {
-    private const string _persistencePathTemplate = @"CalneDor\appconfiguration{{EnvironmentSubpath}}.json";
+    private const string _persistencePathTemplate = @"CalneDor/appconfiguration{{EnvironmentSubpath}}.json";
     private readonly ILogger _logger;
     private readonly IHostEnvironment _hostingEnvironment;
 

@@ -11,6 +11,12 @@ namespace CalneDor.Core.Licensing
     ValidDeprecated = Valid + Deprecated,
     Expired = 64,
     Retired = 8192,
-    NotAvailable = 16384
+    NotAvailable = 16384,
+    VersionValid = Valid,
+    InGrace = Expiring,
+    AtRiskOfExpiration = Expiring,
+    NotInstalled = NotAvailable,
+    Error = NotAvailable,
+    CouldNotDetermineLicense = 32
   }
 }

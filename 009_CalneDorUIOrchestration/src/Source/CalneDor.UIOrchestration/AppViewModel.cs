@@ -134,7 +134,7 @@ public class AppViewModel
 	
 	#region Private Fields
 
-	private static bool _isInitialised;
+	private bool _isInitialised;
 	private readonly ILogger _logger;
 
 	/// <summary>

@@ -1,0 +1,50 @@
+using System.Runtime.CompilerServices;
+using Bunit;
+using CalneDor.Blazor;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.FileProviders;
+using Microsoft.Extensions.Hosting;
+
+namespace CalneDor.Tests;
+
+/// <summary>
+/// Points the program's per-user folders at a temporary folder, and builds
+/// component contexts with the program's own service registration.
+/// </summary>
+public static class TestEnvironment
+{
+	public static string Root { get; private set; } = "";
+
+	[ModuleInitializer]
+	public static void Initialise()
+	{
+		Root = Path.Combine(Path.GetTempPath(), "calnedor-tests-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Root);
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
+	}
+
+	public static BunitContext CreateContext()
+	{
+		var context = new BunitContext();
+		new Startup().ConfigureServices(context.Services);
+		// What the web host hands the program.
+		var environment = new HostEnvironment();
+		context.Services.AddSingleton<IHostEnvironment>(environment);
+		context.Services.AddSingleton<IWebHostEnvironment>(environment);
+		context.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+		return context;
+	}
+
+	private class HostEnvironment : IWebHostEnvironment
+	{
+		public string EnvironmentName { get; set; } = Environments.Production;
+		public string ApplicationName { get; set; } = "CalneDor.Blazor";
+		public string ContentRootPath { get; set; } = AppContext.BaseDirectory;
+		public IFileProvider ContentRootFileProvider { get; set; } = new NullFileProvider();
+		public string WebRootPath { get; set; } = AppContext.BaseDirectory;
+		public IFileProvider WebRootFileProvider { get; set; } = new NullFileProvider();
+	}
+}
