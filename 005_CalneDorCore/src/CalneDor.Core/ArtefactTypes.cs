@@ -5,6 +5,11 @@ namespace CalneDor.Core
     Solution = 1, 
     Project = 4,
     Folder = 16,
-    Item = 64
+    Item = 64,
+
+    None = 0,
+    Table = Folder,
+    ArtefactGroup = Folder,
+    Template = 128
   }
 }

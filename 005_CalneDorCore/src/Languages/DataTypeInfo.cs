@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 using Csla;
 using CalneDor.Core.Languages.DataAccess;
-using CalneDor.Core.Resources;
 
 namespace CalneDor.Core.Languages
 {

@@ -5,6 +5,10 @@ namespace CalneDor.Core.Templating
     public enum CodeGenTemplateSourceTypes : Int16
     {
         AssemblyFile = 1,
-        ZipFile = 2
+        ZipFile = 2,
+
+        AssemblyFilesInFolder = AssemblyFile,
+        ZipFilesInFolder = ZipFile,
+        CodeGenFiles = ZipFile
     }
 }

@@ -6,6 +6,9 @@ namespace CalneDor.Core.Templating
     public enum TemplatePurposes : byte
     {
         Any = 0,
-        Design = 1
+        Design = 1,
+
+        ArtefactTemplates = Any,
+        CreatingArtefacts = Design
     }
 }

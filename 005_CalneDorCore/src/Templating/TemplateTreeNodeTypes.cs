@@ -4,6 +4,10 @@ namespace CalneDor.Core.Templating
     {
         Category = 0,
 
-        Template = 1
+        Template = 1,
+
+        ArtefactTemplate = Template,
+        TemplateSet = Template,
+        TemplateBatch = 2
     }
 }

@@ -7,6 +7,12 @@ namespace CalneDor.Core.Configuration
     WrongDatastore = 2,
     CouldNotDetermineVersion = 3,
     InsufficientVersion = 4,
-    Success = int.MaxValue
+    Success = int.MaxValue,
+
+    AllOk = Success,
+    Connectable = Success,
+    IncorrectDatabase = WrongDatastore,
+    NoVersionDetected = CouldNotDetermineVersion,
+    UnsupportedVersion = InsufficientVersion
   }
 }

@@ -8,6 +8,9 @@ namespace CalneDor.Core.Design
     General = 0,
     PrimaryKey = 1,
     ReadOnly = 2,
-    Index = 4
+    Index = 4,
+
+    AddEdit = General,
+    User = General
   }
 }

@@ -6,6 +6,10 @@ namespace CalneDor.Core.Design
     FirstTimeOnly = 1,
     RegenerateOnce = 11,
     OnChange = 128,
-    Always = 255
+    Always = 255,
+
+    OnlyOnce = FirstTimeOnly,
+    AfterEachChange = OnChange,
+    AlwaysGenerate = Always
   }
 }

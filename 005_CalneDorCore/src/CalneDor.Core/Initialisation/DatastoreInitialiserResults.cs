@@ -9,6 +9,9 @@ namespace CalneDor.Core.Initialisation
     NoDatastoreConfigured = 0,
     DatastoreCouldNotBeAccessed = 1,
     DatastoreUpgradesRequired = 2,
-    DatastoreFullyInitialised = 3
+    DatastoreFullyInitialised = 3,
+
+    ErrorsConfiguringDatastore = NoDatastoreConfigured,
+    ErrorsInitialisingDatastore = DatastoreCouldNotBeAccessed
   }
 }

@@ -6,6 +6,8 @@ namespace CalneDor.Core.Initialisation
   public enum UpgradeOutcomes
   {
     Failure = 0,
-    Success = int.MaxValue
+    Success = int.MaxValue,
+
+    Successful = Success
   }
 }

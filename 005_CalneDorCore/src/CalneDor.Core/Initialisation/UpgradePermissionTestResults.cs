@@ -4,6 +4,10 @@ namespace CalneDor.Core.Initialisation
   {
     UnableToConnect = 0,
     InsufficientPermissions = 1,
-    SufficientPermissions = 255
+    SufficientPermissions = 255,
+
+    CannotConnect = UnableToConnect,
+    OK = SufficientPermissions,
+    Pass = SufficientPermissions
   }
 }

@@ -1,5 +1,4 @@
 using Csla;
-using CalneDor.Core.Templating.Behaviours.ArtefactSetTemplateBatches;
 using CalneDor.Core.Templating.DataAccess;
 using CalneDor.Validation.Core;
 using System;

@@ -1,4 +1,3 @@
-using CalneDor.BaseUtils.ClipboardContent;
 using CalneDor.CodeGen;
 using CalneDor.CodeGen.Templating;
 using CalneDor.CodeGen.Templating.TextRetrieval;

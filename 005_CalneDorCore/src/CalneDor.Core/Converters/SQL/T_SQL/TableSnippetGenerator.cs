@@ -1,6 +1,7 @@
 using CalneDor.Core.CodeGen;
 using System;
 using System.Text;
+using Index = CalneDor.Core.CodeGen.Index;
 
 namespace CalneDor.Core.Converters.SQL.T_SQL
 {
