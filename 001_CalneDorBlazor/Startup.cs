@@ -1,5 +1,6 @@
 using CalneDor.Core.Configuration;
 using CalneDor.UIOrchestration;
+using Csla.Configuration;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.DependencyInjection;
@@ -26,6 +27,10 @@ namespace CalneDor.Blazor
 			{
 				app.UseDeveloperExceptionPage();
 			}
+
+			// The business objects' data portal takes its services from here; the local user is signed in.
+			app.ApplicationServices.UseCsla();
+			LocalUserSignIn.SignIn();
 
 			app.UseStaticFiles();
 			app.UseRouting();

@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using Bunit;
 using CalneDor.Blazor;
+using Csla.Configuration;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -35,6 +36,9 @@ public static class TestEnvironment
 		context.Services.AddSingleton<IHostEnvironment>(environment);
 		context.Services.AddSingleton<IWebHostEnvironment>(environment);
 		context.Services.AddSingleton<IConfiguration>(new ConfigurationBuilder().Build());
+		// What the program's Configure does.
+		context.Services.UseCsla();
+		LocalUserSignIn.SignIn();
 		return context;
 	}
 

@@ -65,8 +65,8 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			builder.CloseElement();
 			builder.AddMarkupContent(37, "\r\n\t\t\t\t");
 			builder.OpenComponent<CslaValidationMessages<int>>(38);
-			builder.AddAttribute(39, "Id", "FieldIdMessages");
-			builder.AddAttribute(40, "Class", "form-validation-messages");
+			builder.AddAttribute(39, "WrapperId", "FieldIdMessages");
+			builder.AddAttribute(40, "WrapperClass", "form-validation-messages");
 			builder.AddAttribute(41, "For", (Expression<Func<int>>)(() => ViewModel.FieldsetMember.FieldId));
 			builder.CloseComponent();
 			builder.AddMarkupContent(42, "\r\n\t\t\t");

@@ -64,8 +64,8 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			builder.CloseElement();
 			builder.AddMarkupContent(29, "\r\n\t\t\t\t");
 			builder.OpenComponent<CslaValidationMessages<string>>(30);
-			builder.AddAttribute(31, "Id", "FieldsetNameMessages");
-			builder.AddAttribute(32, "Class", "form-validation-messages");
+			builder.AddAttribute(31, "WrapperId", "FieldsetNameMessages");
+			builder.AddAttribute(32, "WrapperClass", "form-validation-messages");
 			builder.AddAttribute(33, "For", (Expression<Func<string>>)(() => ViewModel.Fieldset.FieldsetName));
 			builder.CloseComponent();
 			builder.AddMarkupContent(34, "\r\n\t\t\t");

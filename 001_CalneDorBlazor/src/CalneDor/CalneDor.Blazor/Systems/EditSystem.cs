@@ -57,9 +57,9 @@ namespace CalneDor.Blazor.WebUI.Components.Systems
 			form.CloseComponent();
 			form.CloseElement();
 			form.OpenComponent<CslaValidationMessages<string>>(15);
-			form.AddAttribute(16, "PropertyName", "SystemNameMessages");
-			form.AddAttribute(17, "class", "form-validation-messages");
-			form.AddAttribute(18, "PropertyExpression", (Expression<Func<string>>)(() => ViewModel.Model.SystemName));
+			form.AddAttribute(16, "WrapperId", "SystemNameMessages");
+			form.AddAttribute(17, "WrapperClass", "form-validation-messages");
+			form.AddAttribute(18, "For", (Expression<Func<string>>)(() => ViewModel.Model.SystemName));
 			form.CloseComponent();
 			form.CloseElement();
 
@@ -79,9 +79,9 @@ namespace CalneDor.Blazor.WebUI.Components.Systems
 			form.CloseComponent();
 			form.CloseElement();
 			form.OpenComponent<CslaValidationMessages<int>>(32);
-			form.AddAttribute(33, "PropertyName", "CodingStandardIdMessages");
-			form.AddAttribute(34, "class", "form-validation-messages");
-			form.AddAttribute(35, "PropertyExpression", (Expression<Func<int>>)(() => ViewModel.Model.CodingStandardId));
+			form.AddAttribute(33, "WrapperId", "CodingStandardIdMessages");
+			form.AddAttribute(34, "WrapperClass", "form-validation-messages");
+			form.AddAttribute(35, "For", (Expression<Func<int>>)(() => ViewModel.Model.CodingStandardId));
 			form.CloseComponent();
 			form.CloseElement();
 

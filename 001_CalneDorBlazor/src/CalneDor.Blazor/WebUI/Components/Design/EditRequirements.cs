@@ -79,8 +79,8 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			builder.AddMarkupContent(33, "\r\n\t\t\t\t");
 
 			builder.OpenComponent<CslaValidationMessages<string>>(34);
-			builder.AddAttribute(35, "AreaLabelledBy", "userStoriesMessages");
-			builder.AddAttribute(36, "CssClass", "form-validation-messages");
+			builder.AddAttribute(35, "WrapperId", "userStoriesMessages");
+			builder.AddAttribute(36, "WrapperClass", "form-validation-messages");
 			builder.AddAttribute(37, "For", (Expression<Func<string>>)(() => _vm.RequirementEdit.RequirementsDetails));
 			builder.CloseComponent();
 			builder.AddMarkupContent(38, "\r\n\t\t\t");

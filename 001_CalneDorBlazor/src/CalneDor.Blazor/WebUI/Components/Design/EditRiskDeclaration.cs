@@ -64,8 +64,8 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			builder.CloseElement();
 			builder.AddMarkupContent(29, "\r\n\t\t\t\t");
 			builder.OpenComponent<CslaValidationMessages<string>>(30);
-			builder.AddAttribute(31, "AreaLabelledBy", "RiskTitleMessages");
-			builder.AddAttribute(32, "CssClass", "form-validation-messages");
+			builder.AddAttribute(31, "WrapperId", "RiskTitleMessages");
+			builder.AddAttribute(32, "WrapperClass", "form-validation-messages");
 			builder.AddAttribute(33, "For", (Expression<Func<string>>)(() => ViewModel.Model.RiskTitle));
 			builder.CloseComponent();
 			builder.AddMarkupContent(34, "\r\n\t\t\t");
@@ -94,8 +94,8 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			builder.CloseElement();
 			builder.AddMarkupContent(53, "\r\n\t\t\t\t");
 			builder.OpenComponent<CslaValidationMessages<string>>(54);
-			builder.AddAttribute(55, "AreaLabelledBy", "RiskDescriptionMessages");
-			builder.AddAttribute(56, "CssClass", "form-validation-messages");
+			builder.AddAttribute(55, "WrapperId", "RiskDescriptionMessages");
+			builder.AddAttribute(56, "WrapperClass", "form-validation-messages");
 			builder.AddAttribute(57, "For", (Expression<Func<string>>)(() => ViewModel.Model.RiskDescription));
 			builder.CloseComponent();
 			builder.AddMarkupContent(58, "\r\n\t\t\t");
@@ -124,8 +124,8 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			builder.CloseElement();
 			builder.AddMarkupContent(77, "\r\n\t\t\t\t");
 			builder.OpenComponent<CslaValidationMessages<string>>(78);
-			builder.AddAttribute(79, "AreaLabelledBy", "MitigationDescriptionMessages");
-			builder.AddAttribute(80, "CssClass", "form-validation-messages");
+			builder.AddAttribute(79, "WrapperId", "MitigationDescriptionMessages");
+			builder.AddAttribute(80, "WrapperClass", "form-validation-messages");
 			builder.AddAttribute(81, "For", (Expression<Func<string>>)(() => ViewModel.Model.MitigationDescription));
 			builder.CloseComponent();
 			builder.AddMarkupContent(82, "\r\n\t\t\t");

@@ -172,8 +172,8 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 		private static void AddValidationMessages<TProperty>(RenderTreeBuilder builder, int sequence, string id, Expression<Func<TProperty>> forExpression)
 		{
 			builder.OpenComponent<CslaValidationMessages<TProperty>>(sequence);
-			builder.AddAttribute(sequence + 1, "id", id);
-			builder.AddAttribute(sequence + 2, "Class", "form-validation-messages");
+			builder.AddAttribute(sequence + 1, "WrapperId", id);
+			builder.AddAttribute(sequence + 2, "WrapperClass", "form-validation-messages");
 			builder.AddAttribute(sequence + 3, "For", forExpression);
 			builder.CloseComponent();
 		}

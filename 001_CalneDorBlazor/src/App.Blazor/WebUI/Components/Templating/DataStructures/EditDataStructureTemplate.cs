@@ -60,9 +60,9 @@ namespace CalneDor.Blazor.WebUI.Components.Templating.DataStructures
 			builder.CloseComponent();
 			builder.CloseElement();
 			builder.OpenComponent<CslaValidationMessages<string>>(15);
-			builder.AddAttribute(16, "Id", "DataStructureTemplateNameMessages");
-			builder.AddAttribute(17, "class", "form-validation-messages");
-			builder.AddAttribute(18, "Property", (Expression<Func<string>>)(() => ViewModel.Model.DataStructureTemplateName));
+			builder.AddAttribute(16, "WrapperId", "DataStructureTemplateNameMessages");
+			builder.AddAttribute(17, "WrapperClass", "form-validation-messages");
+			builder.AddAttribute(18, "For", (Expression<Func<string>>)(() => ViewModel.Model.DataStructureTemplateName));
 			builder.CloseComponent();
 			builder.CloseElement();
 
@@ -82,9 +82,9 @@ namespace CalneDor.Blazor.WebUI.Components.Templating.DataStructures
 			builder.CloseComponent();
 			builder.CloseElement();
 			builder.OpenComponent<CslaValidationMessages<bool>>(31);
-			builder.AddAttribute(32, "Id", "ContainsPIIMessages");
-			builder.AddAttribute(33, "class", "form-validation-messages");
-			builder.AddAttribute(34, "Property", (Expression<Func<bool>>)(() => ViewModel.Model.ContainsPII));
+			builder.AddAttribute(32, "WrapperId", "ContainsPIIMessages");
+			builder.AddAttribute(33, "WrapperClass", "form-validation-messages");
+			builder.AddAttribute(34, "For", (Expression<Func<bool>>)(() => ViewModel.Model.ContainsPII));
 			builder.CloseComponent();
 			builder.CloseElement();
 
@@ -104,9 +104,9 @@ namespace CalneDor.Blazor.WebUI.Components.Templating.DataStructures
 			builder.CloseComponent();
 			builder.CloseElement();
 			builder.OpenComponent<CslaValidationMessages<bool>>(47);
-			builder.AddAttribute(48, "Id", "IncludeAuditFieldsMessages");
-			builder.AddAttribute(49, "class", "form-validation-messages");
-			builder.AddAttribute(50, "Property", (Expression<Func<bool>>)(() => ViewModel.Model.IncludeAuditFields));
+			builder.AddAttribute(48, "WrapperId", "IncludeAuditFieldsMessages");
+			builder.AddAttribute(49, "WrapperClass", "form-validation-messages");
+			builder.AddAttribute(50, "For", (Expression<Func<bool>>)(() => ViewModel.Model.IncludeAuditFields));
 			builder.CloseComponent();
 			builder.CloseElement();
 
