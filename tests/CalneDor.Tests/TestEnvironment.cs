@@ -8,6 +8,9 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Hosting;
 
+// Tests share the signed-in user and the data portal's services.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace CalneDor.Tests;
 
 /// <summary>
