@@ -58,7 +58,7 @@ namespace CalneDor.DocGen.OpenXml
         {
             int byteRead = 1;
             byte[] buffer = new byte[4096];
-            _document.Close();
+            _document.Dispose();
             _documentStream.Flush();
             _documentStream.Seek(0, SeekOrigin.Begin);
             while (byteRead > 0)

@@ -8,6 +8,7 @@ namespace Microsoft.Extensions.DependencyInjection
         public static void AddOpenXmlDocumentGeneration(this IServiceCollection services)
         {
             services.AddTransient<IDocumentBuilder, DocumentBuilder>();
+            services.AddTransient<DocumentGenerator>();
         }
     }
 }

@@ -7,5 +7,6 @@ namespace CalneDor.CodeGen.Contracts.TemplateSources
   {
     public string PropertyName { get; set; }
     public string DefaultValueTemplate { get; set; }
+    public string ValidationRulesXML { get; set; }
   }
 }

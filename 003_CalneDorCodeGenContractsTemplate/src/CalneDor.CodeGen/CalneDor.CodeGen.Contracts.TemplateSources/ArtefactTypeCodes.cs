@@ -6,5 +6,6 @@ namespace CalneDor.CodeGen.Contracts.TemplateSources
     public const string Project = "PROJECT";
     public const string Folder = "FOLDER";
     public const string Item = "ITEM";
+    public const string ITEM = Item;
   }
 }

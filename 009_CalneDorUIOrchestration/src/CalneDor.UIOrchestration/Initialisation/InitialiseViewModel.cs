@@ -2,7 +2,6 @@ using Csla.Security;
 
 using CalneDor.Core;
 using CalneDor.Core.Configuration;
-using CalneDor.Core.Security;
 
 
 namespace CalneDor.UIOrchestration.Initialisation;

@@ -1,5 +1,4 @@
 using global::CalneDor.CodeGen.Contracts.TemplateSources;
-using global::CalneDor.CodeGen.Contracts.TemplateSources.Enums;
 using global::CalneDor.CodeGen.Templating.Discovery;
 
 namespace CalneDor.CodeGen.Scriban.Templates.UI.Blazor.NET3_1

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using global::CalneDor.CodeGen.Contracts.TemplateSources;
-using global::CalneDor.CodeGen.Contracts.TemplateSources.Enums;
 using global::CalneDor.CodeGen.Templating.Discovery;
 
 namespace CalneDor.CodeGen.Scriban.Templates.UI.Blazor.NET6.Server

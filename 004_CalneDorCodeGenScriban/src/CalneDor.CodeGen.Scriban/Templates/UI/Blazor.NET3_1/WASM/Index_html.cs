@@ -1,6 +1,5 @@
 using System;
 using global::CalneDor.CodeGen.Contracts.TemplateSources;
-using global::CalneDor.CodeGen.Contracts.TemplateSources.Enums;
 using global::CalneDor.CodeGen.Templating.Discovery;
 
 namespace CalneDor.CodeGen.Scriban.Templates.UI.Blazor.NET3_1.WASM

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using global::CalneDor.CodeGen.Contracts.TemplateSources;
-using global::CalneDor.CodeGen.Contracts.TemplateSources.Enums;
 using global::CalneDor.CodeGen.Templating.Discovery;
 
 namespace CalneDor.CodeGen.Scriban.Templates.UI.Blazor.NET6.CSLA

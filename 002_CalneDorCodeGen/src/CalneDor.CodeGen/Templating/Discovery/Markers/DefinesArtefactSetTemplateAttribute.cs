@@ -1,0 +1,12 @@
+using System;
+
+namespace CalneDor.CodeGen.Templating.Discovery
+{
+    /// <summary>
+    /// Marks a class that defines an artefact set template; discovery itself goes by the interface the class implements.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class DefinesArtefactSetTemplateAttribute : Attribute
+    {
+    }
+}

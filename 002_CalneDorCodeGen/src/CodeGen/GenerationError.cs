@@ -1,0 +1,7 @@
+namespace CalneDor.CodeGen
+{
+    public class GenerationError
+    {
+        public string ErrorText { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CalneDor.UIOrchestration
+{
+    public interface INavigator
+    {
+        void NavigateTo(string uri);
+    }
+}
