@@ -82,7 +82,7 @@ namespace System.Data.SqlClient
         public int Number { get; }
 
         // Errors a T-SQL CATCH block does not see: compile-time ones, and what the stand-in cannot run.
-        internal bool Catchable => Number is not (0 or 102 or 105 or 137 or 207 or 208 or 2812);
+        internal bool Catchable => Number is not (0 or 102 or 105 or 137 or 195 or 207 or 208 or 2812);
 
         internal static SqlException Unsupported(string what) => new(0, "not supported by the stand-in: " + what);
 
@@ -94,6 +94,7 @@ namespace System.Data.SqlClient
             5 or 6 or 517 => 1205,
             _ when e.Message.Contains("no such table") => 208,
             _ when e.Message.Contains("no such column") => 207,
+            _ when e.Message.Contains("no such function") => 195,
             _ when e.Message.Contains("syntax error") => 102,
             _ when e.Message.Contains("already exists") => 2714,
             _ => 50000
@@ -154,23 +155,28 @@ namespace System.Data.SqlClient
             var transaction = Transaction.Current;
             var key = master || transaction == null ? null : transaction.TransactionInformation.LocalIdentifier + "|" + path;
             lock (Enlisted)
-            {
                 if (key != null && Enlisted.TryGetValue(key, out var shared))
                 {
                     shared._users++;
                     return shared;
                 }
-                var session = new Session { Server = builder.DataSource, Catalog = master ? "master" : catalog, _users = 1 };
+            // Outside the lock: BEGIN IMMEDIATE waits while another transaction writes to the file.
+            var session = new Session { Server = builder.DataSource, Catalog = master ? "master" : catalog, _users = 1 };
+            try
+            {
                 session.Db = Connect(path, master ? SqliteOpenMode.ReadWriteCreate : SqliteOpenMode.ReadWrite);
-                if (key != null)
-                {
-                    session.Tx = session.Db.BeginTransaction(deferred: false);
-                    session._key = key;
-                    Enlisted[key] = session;
-                    transaction.EnlistVolatile(session, EnlistmentOptions.None);
-                }
-                return session;
+                if (key == null) return session;
+                session.Tx = session.Db.BeginTransaction(deferred: false);
             }
+            catch (SqliteException e)
+            {
+                session.Db?.Dispose();
+                throw SqlException.From(e);
+            }
+            session._key = key;
+            lock (Enlisted) Enlisted[key] = session;
+            transaction.EnlistVolatile(session, EnlistmentOptions.None);
+            return session;
         }
 
         internal void Release()
@@ -181,18 +187,18 @@ namespace System.Data.SqlClient
 
         private void End(bool commit)
         {
-            lock (Enlisted)
+            if (Tx == null) return;
+            lock (Enlisted) Enlisted.Remove(_key);
+            try
             {
-                if (Tx == null) return;
-                try
-                {
-                    if (commit) Tx.Commit(); else Tx.Rollback();
-                }
-                finally
+                if (commit) Tx.Commit(); else Tx.Rollback();
+            }
+            finally
+            {
+                lock (Enlisted)
                 {
                     Tx.Dispose();
                     Tx = null;
-                    Enlisted.Remove(_key);
                     if (_users == 0) Db.Dispose();
                 }
             }
