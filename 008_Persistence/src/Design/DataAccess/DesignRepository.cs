@@ -217,7 +217,7 @@ namespace CalneDor.Persistence.MSSQL.DataAccess.Design
             };
             if (fieldset == Fieldset.All)
             {
-                data.DesignId = dr.GetInt32("LatestDesignVersionId");
+                data.LatestDesignVersionId = dr.GetInt32("LatestDesignVersionId");
                 data.CreatedAt = dr.GetDateTime("CreatedAt");
                 data.CreatedBy = dr.GetString("CreatedBy");
                 data.UpdatedAt = dr.GetDateTime("UpdatedAt");

@@ -126,6 +126,7 @@ namespace CalneDor.Persistence.MSSQL.DataAccess.Design
             data.CreatedDesignVersionId = (int)cmd.Parameters["@DesignVersionId"].Value;
             data.CreatedAt = (System.DateTime)cmd.Parameters["@CreatedAt"].Value;
             data.UpdatedAt = (System.DateTime)cmd.Parameters["@UpdatedAt"].Value;
+            data.Success = true;
         }
 
         private void UpdateDTOForManagedFields(SqlCommand cmd, EmptyDesignVersionCreationDTO data)
@@ -133,6 +134,7 @@ namespace CalneDor.Persistence.MSSQL.DataAccess.Design
             data.CreatedDesignVersionId = (int)cmd.Parameters["@DesignVersionId"].Value;
             data.CreatedAt = (System.DateTime)cmd.Parameters["@CreatedAt"].Value;
             data.UpdatedAt = (System.DateTime)cmd.Parameters["@UpdatedAt"].Value;
+            data.Success = true;
         }
 
         private void AddReturnParameter(SqlCommand cmd)

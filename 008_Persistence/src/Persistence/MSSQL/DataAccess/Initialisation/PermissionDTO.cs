@@ -1,0 +1,7 @@
+namespace CalneDor.Persistence.MSSQL.DataAccess.Initialisation
+{
+    public class PermissionDTO
+    {
+        public string PermissionName { get; set; }
+    }
+}
