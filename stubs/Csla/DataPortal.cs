@@ -69,6 +69,13 @@ namespace Csla
 		/// <summary>Whether a data-portal method is running in this flow.</summary>
 		internal static bool IsRunning => _running.Value;
 
+		/// <summary>Calls made from here on, in this flow, are root calls (an async rule may outlive the call that started it).</summary>
+		internal static void Leave()
+		{
+			_scope.Value = null;
+			_running.Value = false;
+		}
+
 		public static async Task<T> CreateAsync<T>(params object[] criteria)
 		{
 			Authorize(typeof(T), AuthorizationActions.CreateObject);

@@ -141,6 +141,7 @@ namespace Csla.Rules
 		private async Task RunAsync(BusinessRuleAsync rule, RuleContext context)
 		{
 			_target.BusyStep(1);
+			DataPortal.Leave();
 			try
 			{
 				await rule.RunAsync(context);
