@@ -1,5 +1,4 @@
-using CalneDor.Core.Configuration;
-using CalneDor.UIOrchestration;
+using CalneDor.UIOrchestration.General;
 using Csla.Configuration;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
@@ -15,10 +14,13 @@ namespace CalneDor.Blazor
 			services.AddRazorPages();
 			services.AddServerSideBlazor();
 
-			// Until Core and UIOrchestration register themselves (AddCalneDorCore, AddViewModels).
-			services.AddTransient<IConfigurationPersister, FileConfigurationPersister>();
-			services.AddSingleton<AppConfigurationManager>();
-			services.AddScoped<AppViewModel>();
+			services.AddCalneDorCore();
+			services.AddMSSQLRepositories();
+			services.AddLoggingMSSQLRepositories();
+			services.AddViewModels();
+			services.AddCodeGeneration();
+			services.AddScriban();
+			services.AddOpenXmlDocumentGeneration();
 		}
 
 		public void Configure(IApplicationBuilder app, IWebHostEnvironment env)
@@ -31,6 +33,7 @@ namespace CalneDor.Blazor
 			// The business objects' data portal takes its services from here; the local user is signed in.
 			app.ApplicationServices.UseCsla();
 			LocalUserSignIn.SignIn();
+			ExceptionHandlerFactory.Initialize(app.ApplicationServices);
 
 			app.UseStaticFiles();
 			app.UseRouting();

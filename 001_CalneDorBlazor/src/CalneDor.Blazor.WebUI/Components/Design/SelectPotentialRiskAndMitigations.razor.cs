@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
-using CalneDor.Core.Settings.PotentialMitigations;
 using CalneDor.UIOrchestration.Design;
 
 public partial class SelectPotentialRiskAndMitigations

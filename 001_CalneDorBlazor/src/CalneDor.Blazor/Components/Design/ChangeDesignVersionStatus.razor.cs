@@ -19,7 +19,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design {
         protected override void BuildRenderTree(RenderTreeBuilder builder) {
             builder.AddMarkupContent(0, "<h3>Update Design Version Status</h3>\r\n");
             builder.AddMarkupContent(1, "<h5>Use this screen to update the design version to a different status</h5>\r\n\r\n");
-            if (_vm.CurrentView != ChangeDesignVersionStatusViewModel.AvailableViews.Edit) {
+            if (_vm.CurrentView != ChangeDesignVersionStatusViewModel.AvailableViews.EditModel) {
                 return;
             }
 

@@ -22,35 +22,35 @@ namespace CalneDor.Blazor.WebUI.Components.Templating.DataStructures
 				builder.CloseComponent();
 			}
 
-			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.Edit)
+			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.EditDataStructureTemplate)
 			{
 				builder.OpenComponent<EditDataStructureTemplate>(2);
 				builder.AddAttribute(3, "ViewModel", _vm);
 				builder.CloseComponent();
 			}
 
-			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.EditField)
+			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.EditFieldTemplate)
 			{
 				builder.OpenComponent<EditFieldTemplate>(4);
 				builder.AddAttribute(5, "ViewModel", _vm);
 				builder.CloseComponent();
 			}
 
-			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.EditFieldset)
+			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.EditFieldsetTemplate)
 			{
 				builder.OpenComponent<EditFieldsetTemplate>(6);
 				builder.AddAttribute(7, "ViewModel", _vm);
 				builder.CloseComponent();
 			}
 
-			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.CreateFieldset)
+			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.AddFieldsetTemplate)
 			{
 				builder.OpenComponent<CreateFieldsetTemplate>(8);
 				builder.AddAttribute(9, "ViewModel", _vm);
 				builder.CloseComponent();
 			}
 
-			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.EditFieldsetMember)
+			if (_vm.CurrentView == ManageDataStructureTemplatesViewModel.AvailableViews.EditFieldsetMemberTemplate)
 			{
 				builder.OpenComponent<EditFieldsetMemberTemplate>(10);
 				builder.AddAttribute(11, "ViewModel", _vm);

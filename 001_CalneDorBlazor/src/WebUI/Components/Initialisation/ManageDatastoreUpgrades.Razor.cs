@@ -10,27 +10,27 @@ namespace CalneDor.Blazor.WebUI.Components.Initialisation {
 	[Microsoft.AspNetCore.Components.Route("/initialisation/UpgradeDatastore")]
 	public class ManageDatastoreUpgrades : ComponentBase, IDisposable {
 		protected override void BuildRenderTree(RenderTreeBuilder __builder) {
-			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.ConfirmUpgrading) {
+			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.ConfirmDatastoreInitialisation) {
 				RenderView<ConfirmDatastoreInitialisation>(__builder, 0);
 			}
 			__builder.AddMarkupContent(4, "\r\n");
 
-			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.EnterCredentialsScreen) {
+			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.CaptureConnectionString) {
 				RenderView<EnterSQLDatastoreUpgradeCredentials>(__builder, 5);
 			}
 			__builder.AddMarkupContent(9, "\r\n");
 
-			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.UpgradingDatastoreScreen) {
+			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.PerformUpgrades) {
 				RenderView<DisplayDatastoreUpgradeProgress>(__builder, 10);
 			}
 			__builder.AddMarkupContent(14, "\r\n");
 
-			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.UpgradeCompletedScreen) {
+			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.ConfirmDatastoreUpgradeCompletion) {
 				RenderView<ConfirmDatastoreUpgradeCompletion>(__builder, 15);
 			}
 			__builder.AddMarkupContent(19, "\r\n");
 
-			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.DatastoreUpgradeFailureScreen)
+			if (_vm.CurrentView == ManageDatastoreUpgradesViewModel.AvailableViews.UpgradeFailed)
 			{
 				RenderView<DisplayUpgradeFailure>(__builder, 20);
 			}

@@ -13,7 +13,7 @@ namespace CalneDor.Blazor.WebUI.Components.Initialisation {
 	[Microsoft.AspNetCore.Components.Route("/initialisation/ShowIntroduction")]
 	public class ShowIntroduction : ComponentBase {
 		protected override void BuildRenderTree(RenderTreeBuilder __builder) {
-			if (_vm.CurrentView == ShowIntroductionViewModel.AvailableViews.ShowIntroductionView) {
+			if (_vm.CurrentView == ShowIntroductionViewModel.AvailableViews.ShowIntroduction) {
 				__builder.AddMarkupContent(0, "\t");
 				__builder.OpenComponent<LayoutView>(1);
 				__builder.AddAttribute(2, "Layout", typeof(KeyConceptsLayout));

@@ -1,12 +1,10 @@
 using System;
 using System.Linq.Expressions;
-using CalneDor.Core.Types;
 using CalneDor.Core.Design;
 using CalneDor.Core.Templating;
 using CalneDor.Blazor.WebUI.Components.Shared.ModalDialog;
 using CalneDor.Core;
 using CalneDor.Blazor.WebUI.Components.Shared;
-using CalneDor.Core.Types.UI;
 using CalneDor.UIOrchestration.Design;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -14,11 +12,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Csla;
 using Csla.Blazor;
-using CalneDor.UIOrchestration.BusinessAreas;
-using CalneDor.UIOrchestration.Library;
-using UIDirectory=CalneDor.Core.Design.UIDirectory;
-using ItemDeletedEventArgs=CalneDor.UIOrchestration.Design.ItemDeletedEventArgs;
-using ItemSelectedEventArgs=CalneDor.UIOrchestration.Design.ItemSelectedEventArgs;
 using CalneDor.UIOrchestration.Templating.DataStructures;
 
 namespace CalneDor.Blazor.WebUI.Components.Templating.DataStructures

@@ -12,8 +12,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Csla;
 using Csla.Blazor;
-using ItemDeletedEventArgs=CalneDor.UIOrchestration.Design.ItemDeletedEventArgs;
-using ItemSelectedEventArgs=CalneDor.UIOrchestration.Design.ItemSelectedEventArgs;
 
 namespace CalneDor.Blazor.WebUI.Components.Templating.Export {
 	public class SelectArtefactTemplates : ComponentBase {

@@ -6,8 +6,6 @@ using Microsoft.Extensions.Logging;
 using Csla;
 using Csla.Blazor;
 using CalneDor.UIOrchestration.Design;
-using ItemDeletedEventArgs=CalneDor.UIOrchestration.Design.ItemDeletedEventArgs;
-using ItemSelectedEventArgs=CalneDor.UIOrchestration.Design.ItemSelectedEventArgs;
 
 namespace CalneDor.Blazor.WebUI.Components.Templating.Export {
 	public class _Imports {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using CalneDor.Blazor.WebUI.Components.Layouts;
 using CalneDor.UIOrchestration.Design;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

@@ -48,7 +48,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.List)
+            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.ListArtefacts)
             {
                 builder.AddMarkupContent(0, "\t");
                 builder.OpenComponent<ListArtefacts>(1);
@@ -58,7 +58,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(4, "\r\n");
 
-            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.Create)
+            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.EditArtefactCreationParameters)
             {
                 builder.AddMarkupContent(5, "\t");
                 builder.OpenComponent<CreateArtefact>(6);
@@ -68,7 +68,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(9, "\r\n");
 
-            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.Edit)
+            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.EditArtefact)
             {
                 builder.AddMarkupContent(10, "\t");
                 builder.OpenComponent<EditArtefact>(11);
@@ -78,7 +78,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(14, "\r\n");
 
-            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.ChangeParent)
+            if (_vm.CurrentView == ManageArtefactsViewModel.AvailableViews.ChangeArtefactParent)
             {
                 builder.AddMarkupContent(15, "\t");
                 builder.OpenComponent<ChangeArtefactParent>(16);

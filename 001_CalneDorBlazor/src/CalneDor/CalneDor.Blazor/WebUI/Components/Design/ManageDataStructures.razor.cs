@@ -48,7 +48,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
-            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.List)
+            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.ListDataStructures)
             {
                 builder.AddMarkupContent(0, "\t");
                 builder.OpenComponent<ListDataStructures>(1);
@@ -58,7 +58,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(4, "\r\n");
 
-            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.Create)
+            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.AddDataStructure)
             {
                 builder.AddMarkupContent(5, "\t");
                 builder.OpenComponent<CreateDataStructure>(6);
@@ -68,7 +68,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(9, "\r\n");
 
-            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.Edit)
+            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.EditDataStructure)
             {
                 builder.AddMarkupContent(10, "\t");
                 builder.OpenComponent<EditDataStructure>(11);
@@ -98,7 +98,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(24, "\r\n");
 
-            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.CreateFieldset)
+            if (_vm.CurrentView == ManageDataStructuresViewModel.AvailableViews.AddFieldset)
             {
                 builder.AddMarkupContent(25, "\t");
                 builder.OpenComponent<CreateFieldset>(26);

@@ -52,7 +52,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(4, "\r\n");
 
-            if (_vm.CurrentView == ManageDesignVersionStatusesViewModel.AvailableViews.Edit)
+            if (_vm.CurrentView == ManageDesignVersionStatusesViewModel.AvailableViews.EditModel)
             {
                 builder.AddMarkupContent(5, "\t");
                 builder.OpenComponent<EditDesignVersionStatus>(6);
@@ -62,7 +62,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(9, "\r\n");
 
-            if (_vm.CurrentView == ManageDesignVersionStatusesViewModel.AvailableViews.EditProgress)
+            if (_vm.CurrentView == ManageDesignVersionStatusesViewModel.AvailableViews.EditChild)
             {
                 builder.AddMarkupContent(10, "\t");
                 builder.OpenComponent<EditDesignVersionStatusProgress>(11);

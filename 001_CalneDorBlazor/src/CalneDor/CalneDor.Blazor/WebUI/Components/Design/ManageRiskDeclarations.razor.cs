@@ -59,7 +59,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(4, "\r\n");
 
-            if (_vm.CurrentView == ManageRiskDeclarationsViewModel.AvailableViews.Edit)
+            if (_vm.CurrentView == ManageRiskDeclarationsViewModel.AvailableViews.EditModel)
             {
                 builder.AddMarkupContent(5, "\t");
                 builder.OpenComponent<EditRiskDeclaration>(6);
@@ -69,7 +69,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
             }
             builder.AddMarkupContent(9, "\r\n");
 
-            if (_vm.CurrentView == ManageRiskDeclarationsViewModel.AvailableViews.Create)
+            if (_vm.CurrentView == ManageRiskDeclarationsViewModel.AvailableViews.CreateNew)
             {
                 builder.AddMarkupContent(10, "\t");
                 builder.OpenComponent<CreateRiskDeclaration>(11);

@@ -1,8 +1,4 @@
-using CalneDor.Blazor.WebUI.BlazorClientHelpers;
-using CalneDor.Blazor.WebUI.Components.Hazards.Details;
-using CalneDor.Core.Interfaces;
 using CalneDor.UIOrchestration.Design;
-using CalneDor.UIOrchestration.Hazards;
 using Microsoft.AspNetCore.Components;
 using System;
 using System.Threading.Tasks;
@@ -20,7 +16,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 
 		protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
 		{
-    if (_vm.CurrentView == CalneDor.UIOrchestration.Design.ManageReferencesViewModel.AvailableViews.ManageHazardReferences)
+    if (_vm.CurrentView == CalneDor.UIOrchestration.Design.ManageReferencesViewModel.AvailableViews.ListReferences)
     {
       __builder.AddMarkupContent(0, "\t");
       __builder.OpenComponent<CalneDor.Blazor.WebUI.Components.Design.ListSupportingReferences>(1);
@@ -29,7 +25,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
       __builder.AddMarkupContent(3, "\r\n");
     }
     __builder.AddMarkupContent(4, "\r\n");
-    if (_vm.CurrentView == CalneDor.UIOrchestration.Design.ManageReferencesViewModel.AvailableViews.EditHazardReference)
+    if (_vm.CurrentView == CalneDor.UIOrchestration.Design.ManageReferencesViewModel.AvailableViews.EditReference)
     {
       __builder.AddMarkupContent(5, "\t");
       __builder.OpenComponent<CalneDor.Blazor.WebUI.Components.Design.EditSupportingReference>(6);

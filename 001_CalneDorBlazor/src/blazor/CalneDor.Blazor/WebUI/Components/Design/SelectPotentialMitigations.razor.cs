@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CalneDor.Core.Interfaces.DALInterfaces;
 using CalneDor.Core.Settings.PotentialRisks;
 using CalneDor.UIOrchestration.Design;
 using Microsoft.AspNetCore.Components;
