@@ -8,5 +8,13 @@ namespace CalneDor.Core.Languages.DataAccess
         public short DataTypeId { get; set; }
 
         public string DataTypeName { get; set; }
+
+        public DateTime CreatedAt { get; set; }
+
+        public string CreatedBy { get; set; }
+
+        public DateTime UpdatedAt { get; set; }
+
+        public string UpdatedBy { get; set; }
     }
 }
