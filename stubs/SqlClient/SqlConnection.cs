@@ -116,7 +116,7 @@ namespace System.Data.SqlClient
         {
             var root = Environment.GetEnvironmentVariable("CALNEDOR_SQL_DATA");
             if (string.IsNullOrEmpty(root))
-                root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CalneDor", "SqlData");
+                root = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "CalneDor", "SqlData");
             return Path.Combine(root, Clean(server == "" ? "local" : server), Clean(catalog) + ".db");
         }
 

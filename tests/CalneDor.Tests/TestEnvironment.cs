@@ -2,6 +2,8 @@ using System.Runtime.CompilerServices;
 using Bunit;
 using CalneDor.Blazor;
 using Csla.Configuration;
+using Bunit.TestDoubles;
+using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -26,14 +28,24 @@ public static class TestEnvironment
 	{
 		Root = Path.Combine(Path.GetTempPath(), "calnedor-tests-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Root);
-		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
-		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Root, "data"));
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(Root, "config")).FullName);
+		Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateDirectory(Path.Combine(Root, "data")).FullName);
 	}
 
+	/// <summary>
+	/// A component context over the program's own services, with a new, empty configuration.
+	/// </summary>
 	public static BunitContext CreateContext()
 	{
+		var configurationFolder = Path.Combine(Root, "config", "CalneDor");
+		if (Directory.Exists(configurationFolder))
+		{
+			Directory.Delete(configurationFolder, true);
+		}
+
 		var context = new BunitContext();
 		new Startup().ConfigureServices(context.Services);
+		context.Services.AddSingleton<NavigationManager>(services => services.GetRequiredService<BunitNavigationManager>());
 		// What the web host hands the program.
 		var environment = new HostEnvironment();
 		context.Services.AddSingleton<IHostEnvironment>(environment);
