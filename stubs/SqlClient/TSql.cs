@@ -407,6 +407,9 @@ namespace System.Data.SqlClient
                 case "SET" when t.Count == 3 && (t[2].Is("ON") || t[2].Is("OFF")):
                     if (t[1].Is("NOCOUNT")) _noCount = t[2].Is("ON");
                     break;
+                // SQLite always takes explicit values for an identity column.
+                case "SET" when t[1].Is("IDENTITY_INSERT") && (t[^1].Is("ON") || t[^1].Is("OFF")):
+                    break;
                 case "RETURN":
                     Return = t.Count > 1 ? Convert.ToInt32(Eval(t, 1, t.Count), Inv) : 0;
                     return true;

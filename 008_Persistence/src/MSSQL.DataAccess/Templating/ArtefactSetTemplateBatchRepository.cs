@@ -1,5 +1,4 @@
 using Csla.Configuration;
-using CalneDor.Core.Application;
 using CalneDor.Core.Templating.DataAccess;
 using System;
 using System.Data;

@@ -1,6 +1,5 @@
 using Csla.Configuration;
 using CalneDor.Core;
-using CalneDor.Core.Application;
 using CalneDor.Core.Templating;
 using CalneDor.Core.Templating.DataAccess;
 using System;

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Transactions;
 using Csla.Data;
 using CalneDor.Core;
+using CalneDor.Core.Design;
 using CalneDor.Core.Design.DataAccess;
 using CalneDor.Persistence.MSSQL.DataAccess;
 
