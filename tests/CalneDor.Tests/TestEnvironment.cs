@@ -1,6 +1,7 @@
 using System.Runtime.CompilerServices;
 using Bunit;
 using CalneDor.Blazor;
+using CalneDor.Core.Languages;
 using Csla.Configuration;
 using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
@@ -43,6 +44,8 @@ public static class TestEnvironment
 			Directory.Delete(configurationFolder, true);
 		}
 
+		// As at a new start of the program.
+		LanguageList.ClearCacheAsync();
 		var context = new BunitContext();
 		new Startup().ConfigureServices(context.Services);
 		context.Services.AddSingleton<NavigationManager>(services => services.GetRequiredService<BunitNavigationManager>());

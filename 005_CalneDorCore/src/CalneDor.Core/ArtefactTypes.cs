@@ -8,8 +8,6 @@ namespace CalneDor.Core
     Item = 64,
 
     None = 0,
-    Table = Folder,
-    ArtefactGroup = Folder,
     Template = 128
   }
 }

@@ -35,15 +35,6 @@ namespace CalneDor.Core
     RowVersion = 701,
 
     Xml = 10001,
-    Json = 10002,
-
-    GUID = Guid,
-    NullableBoolean = Bool,
-    NullableByte = Byte,
-    NullableShort = Short,
-    NullableInt = Int,
-    NullableString = String,
-    NullableUnicodeString = UnicodeString,
-    NullableXml = Xml
+    Json = 10002
   }
 }

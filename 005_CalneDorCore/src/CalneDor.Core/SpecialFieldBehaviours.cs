@@ -15,17 +15,6 @@ namespace CalneDor.Core
     CreatedByAuditField = 16384,
     UpdatedByAuditField = 32768,
     CreatedAtAuditField = 65536,
-    UpdatedAtAuditField = 131072,
-
-    Identity = AutoIncrement,
-    Concurrency = RowVersion,
-    CreatedBy = CreatedByAuditField,
-    UpdatedBy = UpdatedByAuditField,
-    CreatedAt = CreatedAtAuditField,
-    UpdatedAt = UpdatedAtAuditField,
-    CreatedByAudit = CreatedByAuditField,
-    UpdatedByAudit = UpdatedByAuditField,
-    CreatedAtAudit = CreatedAtAuditField,
-    UpdatedAtAudit = UpdatedAtAuditField
+    UpdatedAtAuditField = 131072
   }
 }

@@ -233,7 +233,7 @@ namespace CalneDor.UIOrchestration.Design
 
         protected virtual async Task<ArtefactTree> ParentArtefactTree_GetAsync()
         {
-            return await ArtefactTree.GetArtefactTreeAsync(_designState.DesignVersionId, Core.ArtefactTypes.Table);
+            return await ArtefactTree.GetArtefactTreeAsync(_designState.DesignVersionId, Core.ArtefactTypes.Folder);
         }
 
         protected virtual async Task<ArtefactTemplateTree> ArtefactTemplateTree_GetAsync()

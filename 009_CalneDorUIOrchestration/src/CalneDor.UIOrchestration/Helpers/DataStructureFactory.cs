@@ -16,21 +16,21 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "PersonId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement
                     },
                     new Field()
                     {
                         FieldName = "FirstName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 60,
                         IsRequired = true,
                     },
                     new Field()
                     {
                         FieldName = "LastName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 60,
                         IsRequired = true,
                     },
@@ -39,37 +39,37 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength =100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength =100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "rowguid",
-                        DataType = DataTypes.GUID,
+                        DataType = DataTypes.Guid,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Concurrency
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.RowVersion
                     },
                 },
                 PrimaryKeyFields =
@@ -77,7 +77,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "PersonId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -95,21 +95,21 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "DataStructureId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "DataStructureName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 128,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ContainsPII",
-                        DataType = DataTypes.NullableBoolean,
+                        DataType = DataTypes.Bool,
                         IsRequired = true
                     },
                     new Field()
@@ -117,30 +117,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -148,7 +148,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "DataStructureId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -166,46 +166,46 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "FieldId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "FieldName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 128,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "DataTypeId",
-                        DataType = DataTypes.NullableShort,
+                        DataType = DataTypes.Short,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "DataLength",
-                        DataType = DataTypes.NullableShort,
+                        DataType = DataTypes.Short,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "DefaultValue",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 1000,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "SpecialBehaviours",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "IsRequired",
-                        DataType = DataTypes.NullableBoolean,
+                        DataType = DataTypes.Bool,
                         IsRequired = true
                     },
                     new Field()
@@ -213,30 +213,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -244,7 +244,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "FieldId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -262,58 +262,58 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "DesignVersionId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 128,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTypeId",
-                        DataType = DataTypes.NullableByte,
+                        DataType = DataTypes.Byte,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ParentArtefactId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = false
                     },
                     new Field()
                     {
                         FieldName = "TemplateId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "DataStructureId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactSummary",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 500,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactDetails",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         IsUnlimitedLength = true,
                         DataLength = 500,
                         IsRequired = true
@@ -321,7 +321,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "GenerationBehaviourId",
-                        DataType = DataTypes.NullableByte,
+                        DataType = DataTypes.Byte,
                         IsRequired = true
                     },
                     new Field()
@@ -333,7 +333,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "Sequence",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                     new Field()
@@ -341,30 +341,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -372,7 +372,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -390,26 +390,26 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactPropertyId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplatePropertyId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactPropertyValue",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         IsUnlimitedLength = true,
                         DataLength = 50,
                         IsRequired = true
@@ -419,30 +419,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -450,7 +450,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactPropertyId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -468,70 +468,70 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplateId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateCode",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 50,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateName",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateDescription",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 250,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "GenerationTemplatePath",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 1000,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "DocumentationTemplatePath",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 1000,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "PrimaryGenerationLanguageCode",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 50,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactNameTemplate",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 1000,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "OutputNameTemplate",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 1000,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "OutputEncodingId",
-                        DataType = DataTypes.NullableByte,
+                        DataType = DataTypes.Byte,
                         IsRequired = true
                     },
                     new Field()
@@ -539,30 +539,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -570,7 +570,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplateId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -588,41 +588,41 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplatePropertyId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
                     },
                     new Field()
                     {
                         FieldName = "PropertyName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 100,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "PropertyFriendlyName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 150,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "PropertyDecription",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 250,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "DefaultValueTemplate",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         IsUnlimitedLength = true,
                         DataLength = 50,
                         IsRequired = true
@@ -630,7 +630,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ValidationRulesXML",
-                        DataType = DataTypes.NullableXml,
+                        DataType = DataTypes.Xml,
                         IsUnlimitedLength = true,
                         DataLength = 50,
                         IsRequired = true
@@ -638,7 +638,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "AllowedValuesXML",
-                        DataType = DataTypes.NullableXml,
+                        DataType = DataTypes.Xml,
                         IsUnlimitedLength = true,
                         DataLength = 50,
                         IsRequired = true
@@ -646,7 +646,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "PropertyEditorTypeId",
-                        DataType = DataTypes.NullableShort,
+                        DataType = DataTypes.Short,
                         IsRequired = true
                     },
                     new Field()
@@ -654,30 +654,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -685,7 +685,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplatePropertyId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -703,27 +703,27 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplateHelperId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateHelperName",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 150,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateHelperFullTypeName",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 1000,
                         IsRequired = true
                     },
@@ -732,30 +732,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -763,7 +763,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplateHelperId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }
@@ -781,40 +781,40 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplateCategoryId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.Identity,
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.AutoIncrement,
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateCategoryCode",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 50,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "ArtefactTemplateCategoryName",
-                        DataType = DataTypes.NullableString,
+                        DataType = DataTypes.String,
                         DataLength = 150,
                         IsRequired = true
                     },
                     new Field()
                     {
                         FieldName = "CodeGenTemplateSourceId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = false
                     },
                     new Field()
                     {
                         FieldName = "ParentArtefactTemplateCategoryId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
                     },
                     new Field()
                     {
                         FieldName = "Sequence",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true,
                     },
                     new Field()
@@ -822,30 +822,30 @@ namespace CalneDor.UIOrchestration.Helpers
                         FieldName = "CreatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "CreatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.CreatedByAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedAt",
                         DataType = DataTypes.DateTime,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAt
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedAtAuditField
                     },
                     new Field()
                     {
                         FieldName = "UpdatedBy",
-                        DataType = DataTypes.NullableUnicodeString,
+                        DataType = DataTypes.UnicodeString,
                         DataLength = 100,
                         IsRequired = true,
-                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedBy
+                        SpecialFieldBehaviours = SpecialFieldBehaviours.UpdatedByAuditField
                     },
                 },
                 PrimaryKeyFields =
@@ -853,7 +853,7 @@ namespace CalneDor.UIOrchestration.Helpers
                     new Field()
                     {
                         FieldName = "ArtefactTemplateCategoryId",
-                        DataType = DataTypes.NullableInt,
+                        DataType = DataTypes.Int,
                         IsRequired = true
                     },
                 }

@@ -136,7 +136,7 @@ namespace CalneDor.UIOrchestration.Design
             if (_artefactBatchCreationManager.TryMoveNext())
             {
                 BatchOperation = _artefactBatchCreationManager.CurrentBatchCreationOperation;
-                ParentArtefacts = await ArtefactTree_LoadAsync(_designState.DesignVersionId, ArtefactTypes.ArtefactGroup);
+                ParentArtefacts = await ArtefactTree_LoadAsync(_designState.DesignVersionId, ArtefactTypes.Folder);
             }
 
             ChangeView(AvailableViews.EditArtefactSetBatches);

@@ -20,10 +20,10 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			(SpecialFieldBehaviours.Timestamp, "Timestamp"),
 			(SpecialFieldBehaviours.Replication, "Replication"),
 			(SpecialFieldBehaviours.RowVersion, "RowVersion"),
-			(SpecialFieldBehaviours.CreatedByAudit, "Created By Audit"),
-			(SpecialFieldBehaviours.CreatedAtAudit, "Created At Audit"),
-			(SpecialFieldBehaviours.UpdatedByAudit, "Updated By Audit"),
-			(SpecialFieldBehaviours.UpdatedAtAudit, "Updated At Audit")
+			(SpecialFieldBehaviours.CreatedByAuditField, "Created By Audit"),
+			(SpecialFieldBehaviours.CreatedAtAuditField, "Created At Audit"),
+			(SpecialFieldBehaviours.UpdatedByAuditField, "Updated By Audit"),
+			(SpecialFieldBehaviours.UpdatedAtAuditField, "Updated At Audit")
 		};
 
 		[Parameter] public ManageDataStructuresViewModel ViewModel { get; set; }
