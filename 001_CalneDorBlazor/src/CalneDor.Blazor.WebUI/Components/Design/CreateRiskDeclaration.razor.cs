@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 
 namespace CalneDor.Blazor.WebUI.Components.Design
 {
-	[Route("/design/CreateRiskDeclaration")]
 	public class CreateRiskDeclaration : ComponentBase
 	{
 		#region Injection properties
