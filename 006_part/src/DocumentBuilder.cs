@@ -77,8 +77,8 @@ namespace CalneDor.DocGen.OpenXml
         {
             if (!_isDisposed)
             {
-                _document.Dispose();
-                _documentStream.Dispose();
+                _document?.Dispose();
+                _documentStream?.Dispose();
                 _isDisposed = true;
             }
         }

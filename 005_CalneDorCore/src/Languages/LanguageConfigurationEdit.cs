@@ -162,6 +162,10 @@ namespace CalneDor.Core.Languages
                 LoadProperty(ClassLevelPropertyNamingTemplateProperty, "{{name}}");
                 LoadProperty(MethodParameterNamingTemplateProperty, "{{name}}");
                 LoadProperty(LocalVariableNamingTemplateProperty, "{{name}}");
+                LoadProperty(ClassLevelFieldConventionIdProperty, (short)NamingConvention.LowerCamelCase);
+                LoadProperty(ClassLevelPropertyConventionIdProperty, (short)NamingConvention.UpperCamelCase);
+                LoadProperty(MethodParameterConventionIdProperty, (short)NamingConvention.LowerCamelCase);
+                LoadProperty(LocalVariableConventionIdProperty, (short)NamingConvention.LowerCamelCase);
 
                 LoadProperty(CreatedByProperty, Csla.ApplicationContext.User?.Identity?.Name);
                 LoadProperty(CreatedByProperty, Csla.ApplicationContext.User?.Identity?.Name);

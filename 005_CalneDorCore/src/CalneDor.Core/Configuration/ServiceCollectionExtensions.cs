@@ -17,6 +17,7 @@ namespace Microsoft.Extensions.DependencyInjection
             services.AddTransient<ArtefactTemplateCategoryLookup>();
             services.AddTransient<ArtefactSetTemplateCategoryLookup>();
             services.AddTransient<ArtefactTemplateLookup>();
+            services.AddTransient<ArtefactTemplateHelperTypeLookup>();
             services.AddTransient<DatabaseInitialiser>();
 
             services.AddTransient<IBehaviourCalculatorFactory, BehaviourCalculatorFactory>();
