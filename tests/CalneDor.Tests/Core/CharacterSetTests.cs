@@ -8,7 +8,7 @@ public class CharacterSetTests
 {
 	[Theory]
 	[InlineData(CharacterSetTypes.LatinAlpha, "CSHARP", "C#")]
-	[InlineData(CharacterSetTypes.LatinAlphanumeric, "MSSQL2019", "MS SQL")]
+	[InlineData(CharacterSetTypes.LatinAlphanumeric, "Initial Testing 2", "C#")]
 	[InlineData(CharacterSetTypes.LatinFreeText, "Café, 10% off (£5)!", "Two\nlines")]
 	[InlineData(CharacterSetTypes.LatinFreeTextMultiLine, "Two\r\nlines", "Ελληνικά")]
 	[InlineData(CharacterSetTypes.TemplateCode, "BI-SCRIB-CSHARP-CSLA-v5_5-EDITABLE_ROOT", "BI SCRIB")]

@@ -7,8 +7,8 @@ namespace  CalneDor.UIOrchestration.Design
             get { return this.DesignName + " v" + this.DisplayVersion; }
         }
 
-        public int DesignId { get; set; } = 27;
-        public int DesignVersionId { get; set; } = 3;
+        public int DesignId { get; set; }
+        public int DesignVersionId { get; set; }
         public string DesignName { get; set; } = string.Empty;
         public string DisplayVersion { get; set; } = string.Empty;
     }
