@@ -92,6 +92,9 @@ namespace CalneDor.CodeGen
             if (isUnc)
                 outputPath = @"\" + outputPath;
 
+            if (artefactEdit.ArtefactType == ArtefactTypes.Folder)
+                outputPath += @"\";  // a folder's output is the folder itself
+
             return outputPath;
         }
 

@@ -10,15 +10,21 @@ namespace CalneDor.CodeGen.OutputWriters
     {
         public Task WriteOutputAsync(OutputOperation outputOperation)
         {
-            string outputDirectory = Path.GetDirectoryName(outputOperation.OutputPath);
+            string outputPath = outputOperation.OutputPath.Replace('\\', Path.DirectorySeparatorChar);
+            string outputDirectory = Path.GetDirectoryName(outputPath);
             if (!string.IsNullOrEmpty(outputDirectory) && !Directory.Exists(outputDirectory))
             {
                 Directory.CreateDirectory(outputDirectory);
             }
 
+            if (Path.EndsInDirectorySeparator(outputPath))
+            {
+                return Task.CompletedTask;  // a folder: there is no file to write
+            }
+
             Encoding fileEncoding = GetRequestedEncoding(outputOperation.OutputEncoding);
 
-            File.WriteAllText(outputOperation.OutputPath, outputOperation.Content, fileEncoding);
+            File.WriteAllText(outputPath, outputOperation.Content, fileEncoding);
 
 
             return Task.CompletedTask;
@@ -30,10 +36,11 @@ namespace CalneDor.CodeGen.OutputWriters
             switch (outputEncoding)
             {
                 case OutputEncodings.Unknown:
-                    return new UTF8Encoding(true);
+                case OutputEncodings.UTF8:
+                    return new UTF8Encoding(false);
 
                 case OutputEncodings.UTF8_WithBOM:
-                    return new UTF8Encoding(false);
+                    return new UTF8Encoding(true);
 
                 case OutputEncodings.UTF16_BigEndian:
                     return new UnicodeEncoding(true, false);
@@ -48,13 +55,13 @@ namespace CalneDor.CodeGen.OutputWriters
                     return Encoding.UTF7;
 
                 case OutputEncodings.UTF32_BigEndian:
-                    return new UTF32Encoding(false, false);
-                case OutputEncodings.UTF32_BigEndian_WithBOM:
-                    return new UTF32Encoding(false, true);
-                case OutputEncodings.UTF32_LittleEndian:
                     return new UTF32Encoding(true, false);
-                case OutputEncodings.UTF32_LittleEndian_WithBOM:
+                case OutputEncodings.UTF32_BigEndian_WithBOM:
                     return new UTF32Encoding(true, true);
+                case OutputEncodings.UTF32_LittleEndian:
+                    return new UTF32Encoding(false, false);
+                case OutputEncodings.UTF32_LittleEndian_WithBOM:
+                    return new UTF32Encoding(false, true);
             }
 
 
