@@ -272,16 +272,16 @@ namespace CalneDor.Core.Templating
         {
             base.AddBusinessRules();
 
+            BusinessRules.AddRule(new SplitPathAndFileNameRule(
+                _sourcePathAndFileNameProperty,
+                _sourcePathProperty,
+                _sourceSubPathProperty));
+
             BusinessRules.AddRule(new PathAndFileNameExistsIfEnabledRule(
                 _sourcePathAndFileNameProperty,
                 _sourcePathProperty,
                 _sourceSubPathProperty,
                 _isEnabledProperty));
-
-            BusinessRules.AddRule(new SplitPathAndFileNameRule(
-                _sourcePathAndFileNameProperty,
-                _sourcePathProperty,
-                _sourceSubPathProperty));
         }
         #endregion Business logic
 

@@ -504,11 +504,15 @@ AS
 BEGIN
     SET NOCOUNT ON;
     SELECT c.[ArtefactTemplateCategoryId] AS NodeId, ISNULL(c.[ParentArtefactTemplateCategoryId], 0) AS ParentNodeId, c.[ArtefactTemplateCategoryName] AS NodeName,
-        0 AS NodeTypeId, 0 AS ArtefactTypeId, CAST(0 AS BIT) AS RequiresDataStructure, c.[IsEnabled], CASE WHEN p1.[ArtefactTemplateCategoryId] IS NULL THEN 0 WHEN p2.[ArtefactTemplateCategoryId] IS NULL THEN 1 WHEN p3.[ArtefactTemplateCategoryId] IS NULL THEN 2 ELSE 3 END AS NodeDepth, c.[Sequence] AS [Sequence]
+        0 AS NodeTypeId, 0 AS ArtefactTypeId, CAST(0 AS BIT) AS RequiresDataStructure, c.[IsEnabled], CASE WHEN p1.[ArtefactTemplateCategoryId] IS NULL THEN 0 WHEN p2.[ArtefactTemplateCategoryId] IS NULL THEN 1 WHEN p3.[ArtefactTemplateCategoryId] IS NULL THEN 2 WHEN p4.[ArtefactTemplateCategoryId] IS NULL THEN 3 WHEN p5.[ArtefactTemplateCategoryId] IS NULL THEN 4 WHEN p6.[ArtefactTemplateCategoryId] IS NULL THEN 5 WHEN p7.[ArtefactTemplateCategoryId] IS NULL THEN 6 ELSE 7 END AS NodeDepth, c.[Sequence] AS [Sequence]
     FROM [dbo].[ArtefactTemplateCategory] c
     LEFT JOIN [dbo].[ArtefactTemplateCategory] p1 ON p1.[ArtefactTemplateCategoryId] = c.[ParentArtefactTemplateCategoryId]
     LEFT JOIN [dbo].[ArtefactTemplateCategory] p2 ON p2.[ArtefactTemplateCategoryId] = p1.[ParentArtefactTemplateCategoryId]
     LEFT JOIN [dbo].[ArtefactTemplateCategory] p3 ON p3.[ArtefactTemplateCategoryId] = p2.[ParentArtefactTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactTemplateCategory] p4 ON p4.[ArtefactTemplateCategoryId] = p3.[ParentArtefactTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactTemplateCategory] p5 ON p5.[ArtefactTemplateCategoryId] = p4.[ParentArtefactTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactTemplateCategory] p6 ON p6.[ArtefactTemplateCategoryId] = p5.[ParentArtefactTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactTemplateCategory] p7 ON p7.[ArtefactTemplateCategoryId] = p6.[ParentArtefactTemplateCategoryId]
     WHERE c.[IsActive] = 1
     UNION ALL
     SELECT t.[ArtefactTemplateId], t.[ArtefactTemplateCategoryId], t.[ArtefactTemplateName],
@@ -1024,11 +1028,15 @@ AS
 BEGIN
     SET NOCOUNT ON;
     SELECT -c.[ArtefactSetTemplateCategoryId] AS NodeId, -ISNULL(c.[ParentArtefactSetTemplateCategoryId], 0) AS ParentNodeId,
-        c.[ArtefactSetTemplateCategoryName] AS NodeName, 0 AS NodeTypeId, 0 AS ArtefactTypeId, CASE WHEN p1.[ArtefactSetTemplateCategoryId] IS NULL THEN 0 WHEN p2.[ArtefactSetTemplateCategoryId] IS NULL THEN 1 WHEN p3.[ArtefactSetTemplateCategoryId] IS NULL THEN 2 ELSE 3 END AS NodeDepth, c.[Sequence] AS [Sequence]
+        c.[ArtefactSetTemplateCategoryName] AS NodeName, 0 AS NodeTypeId, 0 AS ArtefactTypeId, CASE WHEN p1.[ArtefactSetTemplateCategoryId] IS NULL THEN 0 WHEN p2.[ArtefactSetTemplateCategoryId] IS NULL THEN 1 WHEN p3.[ArtefactSetTemplateCategoryId] IS NULL THEN 2 WHEN p4.[ArtefactSetTemplateCategoryId] IS NULL THEN 3 WHEN p5.[ArtefactSetTemplateCategoryId] IS NULL THEN 4 WHEN p6.[ArtefactSetTemplateCategoryId] IS NULL THEN 5 WHEN p7.[ArtefactSetTemplateCategoryId] IS NULL THEN 6 ELSE 7 END AS NodeDepth, c.[Sequence] AS [Sequence]
     FROM [dbo].[ArtefactSetTemplateCategory] c
     LEFT JOIN [dbo].[ArtefactSetTemplateCategory] p1 ON p1.[ArtefactSetTemplateCategoryId] = c.[ParentArtefactSetTemplateCategoryId]
     LEFT JOIN [dbo].[ArtefactSetTemplateCategory] p2 ON p2.[ArtefactSetTemplateCategoryId] = p1.[ParentArtefactSetTemplateCategoryId]
     LEFT JOIN [dbo].[ArtefactSetTemplateCategory] p3 ON p3.[ArtefactSetTemplateCategoryId] = p2.[ParentArtefactSetTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactSetTemplateCategory] p4 ON p4.[ArtefactSetTemplateCategoryId] = p3.[ParentArtefactSetTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactSetTemplateCategory] p5 ON p5.[ArtefactSetTemplateCategoryId] = p4.[ParentArtefactSetTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactSetTemplateCategory] p6 ON p6.[ArtefactSetTemplateCategoryId] = p5.[ParentArtefactSetTemplateCategoryId]
+    LEFT JOIN [dbo].[ArtefactSetTemplateCategory] p7 ON p7.[ArtefactSetTemplateCategoryId] = p6.[ParentArtefactSetTemplateCategoryId]
     WHERE c.[IsActive] = 1
     UNION ALL
     SELECT s.[ArtefactSetTemplateId], -s.[ArtefactSetTemplateCategoryId], s.[ArtefactSetTemplateName], 1, 0, 0, s.[Sequence]

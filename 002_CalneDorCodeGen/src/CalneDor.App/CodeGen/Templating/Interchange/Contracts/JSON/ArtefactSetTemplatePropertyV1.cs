@@ -15,6 +15,8 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
 
         public string ArtefactSetTemplatePropertyEditorTypeCode { get; set; }
 
+        public string ValidationRulesXML { get; set; } = "<ValidationRules />";
+
         public int Sequence { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
                     PropertyFriendlyName = importedProperty.PropertyFriendlyName,
                     PropertyDescription = importedProperty.PropertyDescription,
                     DefaultValueTemplate = importedProperty.DefaultValueTemplate,
-                    ValidationRulesXML = "<ValidationRules />",
+                    ValidationRulesXML = importedProperty.ValidationRulesXML,
                     EditorTypeCode = importedProperty.ArtefactSetTemplatePropertyEditorTypeCode,
                     Sequence = importedProperty.Sequence
                 };
@@ -31,6 +31,7 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
                     PropertyDescription = propertyDefinition.PropertyDescription,
                     DefaultValueTemplate = propertyDefinition.DefaultValueTemplate,
                     ArtefactSetTemplatePropertyEditorTypeCode = propertyDefinition.EditorTypeCode,
+                    ValidationRulesXML = propertyDefinition.ValidationRulesXML,
                     Sequence = propertyDefinition.Sequence
                 };
 

@@ -14,5 +14,9 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
         public string PropertyDescription { get; set; }
 
         public string DefaultValueTemplate { get; set; } = string.Empty;
+
+        public string EditorTypeCode { get; set; } = "TEXTBOX";
+
+        public string ValidationRulesXML { get; set; } = "<ValidationRules />";
     }
 }

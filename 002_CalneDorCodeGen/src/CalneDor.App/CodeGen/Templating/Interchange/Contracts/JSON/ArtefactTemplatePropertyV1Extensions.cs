@@ -26,8 +26,8 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
                     ParameterFriendlyName = importedProperty.PropertyFriendlyName,
                     ParameterDescription = importedProperty.PropertyDescription,
                     DefaultValueTemplate = importedProperty.DefaultValueTemplate,
-                    ValidationRulesXML = "<ValidationRules />",
-                    EditorTypeCode = "TEXTBOX"
+                    ValidationRulesXML = importedProperty.ValidationRulesXML,
+                    EditorTypeCode = importedProperty.EditorTypeCode
                 };
 
             return property;
@@ -54,6 +54,8 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
                     PropertyFriendlyName = templateProperty.ParameterFriendlyName,
                     PropertyDescription = templateProperty.ParameterDescription,
                     DefaultValueTemplate = templateProperty.DefaultValueTemplate,
+                    EditorTypeCode = templateProperty.EditorTypeCode,
+                    ValidationRulesXML = templateProperty.ValidationRulesXML,
                 };
 
             return propertyV1;

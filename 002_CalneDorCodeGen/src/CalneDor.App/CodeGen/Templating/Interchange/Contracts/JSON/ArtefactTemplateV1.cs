@@ -32,6 +32,8 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
 
         public int Sequence { get; set; } = 1;
 
+        public bool DefaultIsEnabled { get; set; } = true;
+
         public IList<ArtefactTemplatePropertyV1> Properties { get; set; } = new List<ArtefactTemplatePropertyV1>();
 
         public IList<ArtefactTemplateHelperV1> Helpers { get; set; } = new List<ArtefactTemplateHelperV1>();

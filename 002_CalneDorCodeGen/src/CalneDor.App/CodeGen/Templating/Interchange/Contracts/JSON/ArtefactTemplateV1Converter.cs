@@ -21,6 +21,7 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
                                  OutputNamingTemplate = importedTemplate.OutputNameTemplate,
                                  OutputEncodingCode = importedTemplate.OutputEncodingCode,
                                  Sequence = importedTemplate.Sequence,
+                                 DefaultIsEnabled = importedTemplate.DefaultIsEnabled,
                                  Properties = importedTemplate.Properties.ToArtefactTemplatePropertyDefinitions(),
                                  Helpers = importedTemplate.Helpers.ToArtefactTemplateHelpers()
                              };
@@ -45,6 +46,7 @@ namespace CalneDor.CodeGen.Templating.Interchange.Contracts.JSON
                                  OutputNameTemplate = artefactTemplateDefinition.OutputNamingTemplate,
                                  OutputEncodingCode = artefactTemplateDefinition.OutputEncodingCode,
                                  Sequence = artefactTemplateDefinition.Sequence,
+                                 DefaultIsEnabled = artefactTemplateDefinition.DefaultIsEnabled,
                                  Properties = artefactTemplateDefinition.Properties.FromArtefactTemplatePropertyDefinitions(),
                                  Helpers = artefactTemplateDefinition.Helpers.FromArtefactTemplateHelperDefinitions()
                              };
