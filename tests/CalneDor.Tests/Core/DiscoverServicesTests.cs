@@ -1,42 +1,35 @@
-using CalneDor.BaseUtils.ServiceDiscovery;
+using CalneDor.Core.Systems.DataAccess;
+using CalneDor.Persistence.MSSQL.DataAccess.Systems;
+using CalneDor.UIOrchestration.Systems;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace CalneDor.Tests.Core;
 
-public interface IDiscoverableSampleRepository { }
-
-public class DiscoverableSampleRepository : IDiscoverableSampleRepository { }
-
-public abstract class AbstractSampleRepository : IDiscoverableSampleRepository { }
-
 public class DiscoverServicesTests
 {
 	[Fact]
-	public void DiscoverServices_RegistersConcreteClassesOfTheCallingAssemblyAsTheirSimilarlyNamedInterface()
+	public void AddMSSQLRepositories_RegistersEachRepositoryAsItsSimilarlyNamedInterface()
 	{
 		var services = new ServiceCollection();
 
-		DiscoverServices.FromThisAssembly()
-			.Where(t => t.Name.EndsWith("SampleRepository"))
-			.AsSimilarlyNamedInterface()
-			.AndRegisterTo(services);
+		services.AddMSSQLRepositories();
 
-		var registration = Assert.Single(services);
-		Assert.Equal(typeof(IDiscoverableSampleRepository), registration.ServiceType);
-		Assert.Equal(typeof(DiscoverableSampleRepository), registration.ImplementationType);
+		var registration = Assert.Single(services, s => s.ServiceType == typeof(ISystemRepository));
+		Assert.Equal(typeof(SystemRepository), registration.ImplementationType);
 		Assert.Equal(ServiceLifetime.Scoped, registration.Lifetime);
+		Assert.DoesNotContain(services, s => s.ServiceType == typeof(SystemRepository));
 	}
 
 	[Fact]
-	public void DiscoverServices_WithoutInterface_RegistersTheClassItself()
+	public void AddViewModels_RegistersEachViewModelOfUIOrchestrationAsItself()
 	{
 		var services = new ServiceCollection();
 
-		DiscoverServices.FromThisAssembly()
-			.Where(t => t.Name == nameof(DiscoverServicesTests))
-			.AndRegisterTo(services);
+		services.AddViewModels();
 
-		Assert.Equal(typeof(DiscoverServicesTests), Assert.Single(services).ServiceType);
+		var registration = Assert.Single(services, s => s.ServiceType == typeof(ManageSystemsViewModel));
+		Assert.Equal(ServiceLifetime.Scoped, registration.Lifetime);
+		Assert.DoesNotContain(services, s => s.ServiceType.Assembly != typeof(ManageSystemsViewModel).Assembly && s.ServiceType.Name.EndsWith("ViewModel"));
 	}
 }
