@@ -26,6 +26,8 @@ namespace CalneDor.CodeGen
         public async Task<IReadOnlyList<string>> GenerateArtefactsAsync(int designVersionId)
         {
             List<string> resultMessages = new List<string>(500);
+            _successfulGenerations = 0;
+            _failedGenerations = 0;
 
             try
             {

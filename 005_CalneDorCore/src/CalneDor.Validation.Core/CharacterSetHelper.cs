@@ -16,7 +16,7 @@ namespace CalneDor.Validation.Core
         private static readonly IDictionary<string, Func<char, bool>> _characterSets = new Dictionary<string, Func<char, bool>>
         {
             { CharacterSetTypes.LatinAlpha, IsLatinLetter },
-            { CharacterSetTypes.LatinAlphanumeric, c => IsLatinLetterOrDigit(c) || c == ' ' },
+            { CharacterSetTypes.LatinAlphanumeric, c => IsLatinLetterOrDigit(c) || " -".Contains(c) },
             { CharacterSetTypes.LatinFreeText, IsLatinText },
             { CharacterSetTypes.LatinFreeTextMultiLine, IsLatinMultiLineText },
             { CharacterSetTypes.TemplateCode, c => IsLatinLetterOrDigit(c) || "-_.".Contains(c) },

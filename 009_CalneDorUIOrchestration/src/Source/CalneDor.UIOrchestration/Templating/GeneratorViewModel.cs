@@ -97,10 +97,19 @@ public class GeneratorViewModel
 		// Compile it to ensure correctness
 		var generator = this._generatorFactory.CreateCodeGenerator();
 
-		var templateTextRetriever = await this._templateTextRetrieverFactory
-			.GetTemplateTextRetrieverAsync(artefactTemplateId);
+		try
+		{
+			var templateTextRetriever = await this._templateTextRetrieverFactory
+				.GetTemplateTextRetrieverAsync(artefactTemplateId);
 
-		compileParameters.TemplateText = await templateTextRetriever.RetrieveTemplateTextAsync();
+			compileParameters.TemplateText = await templateTextRetriever.RetrieveTemplateTextAsync();
+		}
+		catch (Exception ex)
+		{
+			this._errorMessages.Add("Template text could not be read!");
+			this._errorMessages.Add(ex.Message);
+			return false;
+		}
 		compileParameters.TemplateName = templateDefinition.ArtefactTemplateName;
 
 		// Compile the templates

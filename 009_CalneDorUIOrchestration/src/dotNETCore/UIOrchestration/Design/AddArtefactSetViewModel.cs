@@ -132,6 +132,8 @@ namespace CalneDor.UIOrchestration.Design
         {
             IList<ArtefactBatchCreationOperation> artefactBatchCreationOperations = await ArtefactBatchCreationOperations_CreateAsync(_selectedArtefactSetTemplateId);
             _artefactBatchCreationManager = new ArtefactBatchCreationManager(artefactBatchCreationOperations);
+            MustSelectParentArtefact = true;
+            IsParentArtefactSelected = false;
 
             if (_artefactBatchCreationManager.TryMoveNext())
             {
