@@ -76,6 +76,8 @@ public class ArtefactsTests
 		list.SelectNode("EmployeeList");
 		list.ClickButton("Delete");
 		list.WaitForAssertion(() => Assert.DoesNotContain("EmployeeList", list.Markup));
+		// Nothing is selected once the artefact is gone.
+		Assert.All(list.FindAll("button").Where(b => b.TextContent is "Edit" or "Delete"), b => Assert.True(b.HasAttribute("disabled")));
 		Assert.DoesNotContain(GenerationFactory.Flatten(await ArtefactTree.GetArtefactTreeAsync(state.DesignVersionId)), n => n.ArtefactName == "EmployeeList");
 	}
 }

@@ -151,6 +151,7 @@ namespace CalneDor.UIOrchestration.Design
             }
 
             await Artefact_DeleteAsync(_selectedArtefactId);
+            this.CanEditArtefact = this.CanDeleteArtefact = false;
 
             this.Artefacts = await ArtefactTree_GetAsync();
 

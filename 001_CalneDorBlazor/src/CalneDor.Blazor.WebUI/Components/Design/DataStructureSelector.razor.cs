@@ -39,7 +39,7 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 			builder.AddAttribute(2, "Value", Value);
 			builder.AddAttribute(3, "ValueChanged", EventCallback.Factory.Create<int>(this, ValueChanged));
 			builder.AddAttribute(4, "ValueExpression", ValueExpression);
-			builder.AddAttribute(5, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, new Func<Task>(SelectionChanged)));
+			builder.AddAttribute(5, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, new Func<ChangeEventArgs, Task>(SelectionChanged)));
 			builder.AddAttribute(6, "ChildContent", (RenderFragment)(optionsBuilder =>
 			{
 				optionsBuilder.AddMarkupContent(7, "\r\n");
@@ -58,9 +58,9 @@ namespace CalneDor.Blazor.WebUI.Components.Design
 		#endregion
 
 		#region Events
-		private async Task SelectionChanged()
+		private async Task SelectionChanged(ChangeEventArgs e)
 		{
-			await OnDataStructureChanged.InvokeAsync(Value);
+			await OnDataStructureChanged.InvokeAsync(int.Parse(e.Value?.ToString() ?? "0"));
 		}
 
 		#endregion

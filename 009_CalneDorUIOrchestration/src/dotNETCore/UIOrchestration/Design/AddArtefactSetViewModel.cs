@@ -140,6 +140,11 @@ namespace CalneDor.UIOrchestration.Design
                 BatchOperation = _artefactBatchCreationManager.CurrentBatchCreationOperation;
                 ParentArtefacts = await ArtefactTree_LoadAsync(_designState.DesignVersionId, ArtefactTypes.Folder);
             }
+            else
+            {
+                ChangeView(AvailableViews.ArtefactsCreated);
+                return;
+            }
 
             ChangeView(AvailableViews.EditArtefactSetBatches);
         }
