@@ -52,8 +52,13 @@ public class DataStructuresTests
 		page = context.Render<ManageDataStructures>();
 		page.ClickButton("Edit");
 		page.Enter("DataStructureName", "Staff");
+		page.ClickButton("Edit", 1);
+		page.Enter("FieldName", "LastName");
+		page.SubmitForm();
+		page.WaitForText("LastName");
 		page.SubmitForm();
 		page.WaitForText("Staff");
+		Assert.Equal("LastName", (await DataStructureEdit.GetDataStructureAsync(saved.DataStructureId)).Fields[1].FieldName);
 		page.ClickButton("Delete");
 		page.WaitForAssertion(() => Assert.DoesNotContain("Staff", page.Markup));
 		Assert.Empty(await DataStructureList.GetDataStructureListAsync(state.DesignVersionId));
@@ -62,7 +67,7 @@ public class DataStructuresTests
 	/// <summary>
 	/// A data-structure template with a key field, made as the data-structure templates page makes one.
 	/// </summary>
-	internal static async Task<int> CreateTemplateAsync(string name)
+	private static async Task<int> CreateTemplateAsync(string name)
 	{
 		var template = await DataStructureTemplateEdit.NewDataStructureTemplateEditAsync();
 		template.DataStructureTemplateName = name;
