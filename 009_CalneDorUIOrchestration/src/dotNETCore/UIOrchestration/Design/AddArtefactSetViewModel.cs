@@ -132,11 +132,18 @@ namespace CalneDor.UIOrchestration.Design
         {
             IList<ArtefactBatchCreationOperation> artefactBatchCreationOperations = await ArtefactBatchCreationOperations_CreateAsync(_selectedArtefactSetTemplateId);
             _artefactBatchCreationManager = new ArtefactBatchCreationManager(artefactBatchCreationOperations);
+            MustSelectParentArtefact = true;
+            IsParentArtefactSelected = false;
 
             if (_artefactBatchCreationManager.TryMoveNext())
             {
                 BatchOperation = _artefactBatchCreationManager.CurrentBatchCreationOperation;
                 ParentArtefacts = await ArtefactTree_LoadAsync(_designState.DesignVersionId, ArtefactTypes.Folder);
+            }
+            else
+            {
+                ChangeView(AvailableViews.ArtefactsCreated);
+                return;
             }
 
             ChangeView(AvailableViews.EditArtefactSetBatches);
