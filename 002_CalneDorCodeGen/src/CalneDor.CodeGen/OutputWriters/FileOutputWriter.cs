@@ -11,8 +11,6 @@ namespace CalneDor.CodeGen.OutputWriters
         public Task WriteOutputAsync(OutputOperation outputOperation)
         {
             string outputPath = outputOperation.OutputPath.Replace('\\', Path.DirectorySeparatorChar);
-            if (!Path.IsPathRooted(outputPath))
-                throw new InvalidOperationException($"Output path '{outputPath}' is not a full path; name the output folder in the artefact's properties");
             string outputDirectory = Path.GetDirectoryName(outputPath);
             if (!string.IsNullOrEmpty(outputDirectory) && !Directory.Exists(outputDirectory))
             {
