@@ -13,12 +13,10 @@ namespace CalneDor.CodeGen
         private int _successfulGenerations;
         private int _failedGenerations;
 
-        private readonly IArtefactGenerationOperationsFactory _operationsFactory;
         private readonly IServiceProvider _serviceProvider;
         private readonly ILogger<DesignVersionGenerationManager> _logger;
-        public DesignVersionGenerationManager(IArtefactGenerationOperationsFactory operationsFactory, IServiceProvider serviceProvider, ILogger<DesignVersionGenerationManager> logger)
+        public DesignVersionGenerationManager(IServiceProvider serviceProvider, ILogger<DesignVersionGenerationManager> logger)
         {
-            _operationsFactory = operationsFactory;
             _serviceProvider = serviceProvider;
             _logger = logger;
         }
@@ -31,7 +29,8 @@ namespace CalneDor.CodeGen
 
             try
             {
-                var generationOperations = await _operationsFactory.CreateArtefactGenerationOperationsAsync(designVersionId);
+                var operationsFactory = _serviceProvider.GetRequiredService<IArtefactGenerationOperationsFactory>();
+                var generationOperations = await operationsFactory.CreateArtefactGenerationOperationsAsync(designVersionId);
 
                 foreach (var generationOperation in generationOperations)
                 {

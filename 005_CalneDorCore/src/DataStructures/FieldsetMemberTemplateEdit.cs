@@ -302,7 +302,7 @@ namespace CalneDor.Core.Templating.DataStructures
         /// <param name="parent">The parent data structure template.</param>
         /// <param name="repository">The repository.</param>
         [DeleteSelfChild]
-        private void DataPortal_DeleteSelf(DataStructureTemplateEdit parent, [Inject] DataAccess.IFieldsetMemberTemplateRepository repository)
+        private void DataPortal_DeleteSelf(FieldsetTemplateEdit parent, [Inject] DataAccess.IFieldsetMemberTemplateRepository repository)
         {
             if (repository == null)
                 throw new ArgumentNullException(nameof(repository));

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Threading.Tasks;
 using CalneDor.Core.Initialisation;
@@ -16,7 +18,15 @@ namespace CalneDor.Persistence.MSSQL.DataAccess.Initialisation
 
         public async Task<UpgradePermissionTestResults> TestUpgradePermissionsAsync(string connectionString)
         {
-            var permissionsList = await _permissionRepository.FetchListAsync(connectionString);
+            IReadOnlyList<PermissionDTO> permissionsList;
+            try
+            {
+                permissionsList = await _permissionRepository.FetchListAsync(connectionString);
+            }
+            catch (SqlException)
+            {
+                return UpgradePermissionTestResults.UnableToConnect;
+            }
 
             if (!permissionsList.Any(p => p.PermissionName.Equals("CREATE TABLE", StringComparison.InvariantCultureIgnoreCase)))
                 return UpgradePermissionTestResults.InsufficientPermissions;

@@ -1,6 +1,8 @@
 using Bunit;
 using CalneDor.Blazor.WebUI.Components.Design;
 using CalneDor.Core.Design;
+using CalneDor.Tests.Generation;
+using CalneDor.Tests.Templating;
 using CalneDor.UIOrchestration.Design;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
@@ -11,10 +13,11 @@ namespace CalneDor.Tests.Design;
 public class VersionsTests
 {
 	[Fact]
-	public async Task CloneDesign_NewMajorVersionCarriesTheVersionsContents()
+	public async Task CloneDesign_AsANewVersionOrANewDesign_CarriesTheVersionsContents()
 	{
 		using var context = TestEnvironment.CreateContext();
 		await TestDatastore.CreateUpgradedAsync(context.Services, "clone");
+		RegistrationTests.Register(context);
 		await DeclarationEditorsTests.OpenNewDesignAsync(context.Services, "Payroll");
 		var state = context.Services.GetRequiredService<DesignState>();
 		var source = state.DesignVersionId;
@@ -25,10 +28,13 @@ public class VersionsTests
 		reference.SupportingReferenceDescription = "Payroll regulations";
 		reference.SupportingReferenceLink = "https://example.org/payroll";
 		await reference.SaveAndMergeAsync();
+		await GenerationFactory.AddArtefactSetAsync(source, "CSLA Class Library", 0, 0, new Dictionary<string, string>());
+		await GenerationFactory.CreateEmployeeAsync(source);
 		var navigation = context.Services.GetRequiredService<NavigationManager>();
 
+		var systemId = (await DesignEdit.GetDesignEditAsync(state.DesignId)).SystemId.ToString();
 		var page = context.Render<CloneDesignVersion>();
-		page.Enter("SystemId", (await DesignEdit.GetDesignEditAsync(state.DesignId)).SystemId.ToString());
+		page.Enter("SystemId", systemId);
 		page.SubmitForm();
 		page.ClickButton("Select");
 		page.WaitForText("Select Design Version");
@@ -45,6 +51,30 @@ public class VersionsTests
 		Assert.Equal("Pay staff monthly.", (await RequirementEdit.GetRequirementEditAsync(state.DesignVersionId)).RequirementsDetails);
 		Assert.Equal("Payroll regulations", Assert.Single(await SupportingReferenceList.GetSupportingReferenceListAsync(state.DesignVersionId)).SupportingReferenceDescription);
 		Assert.Single(await SupportingReferenceList.GetSupportingReferenceListAsync(source));
+
+		// A new design, copied from the source version.
+		page = context.Render<CloneDesignVersion>();
+		page.Enter("SystemId", systemId);
+		page.SubmitForm();
+		page.ClickButton("Select");
+		page.WaitForText("Select Design Version");
+		page.ClickButton("Select");
+		page.Enter("CloneType", CloneDesignVersionViewModel.CloneTypes.Design.ToString());
+		page.Enter("SystemId", systemId);
+		page.Enter("DesignName", "Payroll Copy");
+		page.SubmitForm();
+		page.WaitForAssertion(() => Assert.Equal("Payroll Copy v1.0", state.DesignAndVersionName));
+		var open = context.Render<OpenDesign>();
+		open.Enter("SystemId", systemId);
+		open.SubmitForm();
+		open.WaitForText("Payroll Copy");
+		var copy = await DesignVersionSummaryInfo.GetDesignVersionSummaryInfoAsync(state.DesignVersionId);
+		Assert.Equal((1, 0, "Payroll Copy"), (copy.MajorVersion, copy.MinorVersion, copy.DesignName));
+		Assert.Equal("Pay staff monthly.", (await RequirementEdit.GetRequirementEditAsync(state.DesignVersionId)).RequirementsDetails);
+		Assert.Single(await SupportingReferenceList.GetSupportingReferenceListAsync(state.DesignVersionId));
+		Assert.Equal("Employee", Assert.Single(await DataStructureList.GetDataStructureListAsync(state.DesignVersionId)).DataStructureName);
+		Assert.Equal(GenerationFactory.Flatten(await ArtefactTree.GetArtefactTreeAsync(source)).Select(a => a.ArtefactName),
+			GenerationFactory.Flatten(await ArtefactTree.GetArtefactTreeAsync(state.DesignVersionId)).Select(a => a.ArtefactName));
 	}
 
 	[Fact]

@@ -38,11 +38,15 @@ public class ProcessTests
 		Assert.Contains("public string Surname", root);
 		Assert.Contains("StartDate", File.ReadAllText(Path.Combine(folder, "EmployeeInfo.cs")));
 		Assert.True(File.Exists(Path.Combine(folder, "Objects.csproj")));
-		// A second run reports its own outcomes.
+		// A second run reports its own outcomes and writes the data structure as it now is.
+		employee = await DataStructureEdit.GetDataStructureAsync(employee.DataStructureId);
+		employee.Fields.Single(f => f.FieldName == "Surname").FieldName = "FamilyName";
+		await employee.SaveAsync();
 		var renders = page.RenderCount;
 		page.ClickButton("Generate Code");
 		page.WaitForState(() => page.RenderCount > renders && page.Markup.Contains("Generation attempt finished"));
 		Assert.Contains("Generation attempt finished. 5 successful generations, 0 failures", page.Markup);
+		Assert.Contains("public string FamilyName", File.ReadAllText(Path.Combine(folder, "Employee.cs")));
 		foreach (var node in GenerationFactory.Flatten(await ArtefactTree.GetArtefactTreeAsync(state.DesignVersionId)))
 		{
 			Assert.True((await ArtefactEdit.GetArtefactAsync(node.ArtefactId)).LastGeneratedAt > DateTime.Now.AddMinutes(-5));

@@ -76,6 +76,9 @@ public class DatastoreStartupTests
 		page.WaitForAssertion(() => Assert.Contains("Datastore Upgrades Required", page.Markup));
 		page.Find("button").Click();
 		page.Find("#ServerName").Change(TestDatastore.ServerName);
+		page.Find("#DatabaseName").Change("missing");
+		page.Find("form").Submit();
+		page.WaitForAssertion(() => Assert.Contains("The details provided do not allow connection to the data store!", page.Markup));
 		page.Find("#DatabaseName").Change(databaseName);
 		page.Find("form").Submit();
 
@@ -123,8 +126,9 @@ public class DatastoreStartupTests
 		configuration.SetConnectionString(TestDatastore.ConnectionString("missing"));
 		var navigation = context.Services.GetRequiredService<NavigationManager>();
 
+		context.Render<ReconfigureDatastore>();
 		var page = context.Render<ReconfigureDatastore>();
-		Assert.Contains("Failed to connect to the data store", page.Markup);
+		Assert.Contains("Failed to connect to the data store", Assert.Single(page.FindAll(".startupError")).TextContent);
 
 		page.Find("button").Click();
 		Assert.EndsWith("/initialisation/ConfigureDatastore", navigation.Uri);

@@ -49,6 +49,11 @@ public class ShellPagesTests
 
 		tour.Find("button.btn-outline-secondary").Click();
 		Assert.Contains("<h3>Designs</h3>", tour.Markup);
+
+		tour.Find("button.btn-primary").Click();
+		tour = context.Render<ManageKeyConcepts>();
+		tour.Find("button.btn-primary").Click();
+		Assert.Contains("<h3>Systems</h3>", tour.Markup);
 	}
 
 	[Fact]

@@ -27,6 +27,18 @@ public class ExportTests
 		page.Enter("ExportFilePath", file);
 		page.SubmitForm();
 		page.WaitForText("Export completed successfully");
+		var second = context.Render<ManageExport>();
+		second.ClickButton("Next");
+		Check(second, "Empty solution");
+		second.ClickButton("Next");
+		second.ClickButton("Next");
+		second.Enter("ExportFilePath", file + ".2");
+		second.SubmitForm();
+		second.WaitForText("Export completed successfully");
+		using (var zip = System.IO.Compression.ZipFile.OpenRead(file + ".2"))
+		{
+			Assert.Single(zip.Entries, e => e.FullName.EndsWith(".Template.V1.json"));
+		}
 
 		var sources = context.Render<ManageCodeGenTemplateSources>();
 		sources.ClickButton("Add");

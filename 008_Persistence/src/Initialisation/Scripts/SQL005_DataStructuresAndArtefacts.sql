@@ -712,7 +712,7 @@ AS
 BEGIN
     SET NOCOUNT ON;
     BEGIN TRY
-        IF NOT EXISTS (SELECT 1 FROM [dbo].[DesignVersion] WHERE [DesignVersionId] = @SourceDesignVersionId AND [DesignId] = @DesignId) RETURN 2;
+        IF NOT EXISTS (SELECT 1 FROM [dbo].[DesignVersion] WHERE [DesignVersionId] = @SourceDesignVersionId) RETURN 2;
         SET @CreatedAt = GETDATE();
         SET @UpdatedAt = @CreatedAt;
         INSERT INTO [dbo].[DesignVersion] ([DesignId], [MajorVersion], [MinorVersion], [CreationReason], [DesignVersionStatusId], [CreatedAt], [CreatedBy], [UpdatedAt], [UpdatedBy])

@@ -29,6 +29,7 @@ public class ReconfigureDatastoreViewModel
             return;
         }
         
+        ErrorMessages.Clear();
         ErrorMessages.Add(testResult.ToExplanatoryMessage());
     }
 

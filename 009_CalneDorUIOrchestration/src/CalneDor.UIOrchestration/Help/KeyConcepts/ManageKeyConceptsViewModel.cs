@@ -68,6 +68,7 @@ namespace CalneDor.UIOrchestration.Help.KeyConcepts
                 _completionRoute = "/home";
             }
 
+            _stepNumber = 0;
             ChangeView(AvailableViews.Design);
             return Task.CompletedTask;
         }

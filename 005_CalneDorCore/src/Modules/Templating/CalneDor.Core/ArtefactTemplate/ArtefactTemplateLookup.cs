@@ -11,6 +11,7 @@ namespace CalneDor.Core.Templating
         {
             ArtefactTemplateList list = await ArtefactTemplateList.GetArtefactTemplateListAsync();
 
+            _templateIdDictionary.Clear();
             foreach (var item in list)
             {
                 var lookupKey = GetLookupKey(item.CodeGenTemplateSourceCode, item.ArtefactTemplateCode);

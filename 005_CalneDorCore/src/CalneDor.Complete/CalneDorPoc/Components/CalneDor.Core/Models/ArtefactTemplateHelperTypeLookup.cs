@@ -30,6 +30,7 @@ namespace CalneDor.Core.Templating
 
             //Load all existing helper types...
             
+            _helperTypeIdDictionary.Clear();
             foreach(var helperType in helperTypeList)
             {
                 key = GetLookupKey(helperType.CodeGenTemplateSourceCode, helperType.ArtefactTemplateHelperTypeCode);
